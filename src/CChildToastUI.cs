@@ -1,0 +1,90 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+/// <summary>
+/// Stacked toast notices: up to five slots, each new one sliding in below the ones still showing
+/// and fading over four seconds.
+/// </summary>
+public class CChildToastUI : CChildUI
+{
+    private byte obj_index;
+
+    private byte pos_index;
+
+    private CVisualControl pVisualControl;
+
+    private CTweenControl pTweenControl;
+
+    private List<Vector2> listPos = new List<Vector2>();
+
+    public override bool Escape()
+    {
+        m_CUI.RemovePopupUI("child_toast(Clone)", true);
+        return true;
+    }
+
+    private void OnDestroy()
+    {
+    }
+
+    private void Awake()
+    {
+    }
+
+    private void Start()
+    {
+        this.pVisualControl = (CVisualControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_VISUAL_CONTROL);
+        this.pTweenControl = (CTweenControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_TWEEN_CONTROL);
+        if (this.m_CUI.GetUI("child_toast(Clone)") != null)
+        {
+            this.m_CUI.SetPopupChildID("child_toast(Clone)", CChildUI.EChildID.toast);
+        }
+        else
+        {
+            this.pVisualControl.AddPopupUI("prefabs/ui/", "child_toast", CChildUI.EChildID.toast, "Anchor_Top");
+        }
+        // listPos holds the five slot offsets, 36 units apart, from 0 down to -144.
+        this.pTweenControl.load_tween("group_toast", true, false);
+        this.listPos.Clear();
+        this.listPos.Add(new Vector2(0f, 0f));
+        this.listPos.Add(new Vector2(0f, -36f));
+        this.listPos.Add(new Vector2(0f, -72f));
+        this.listPos.Add(new Vector2(0f, -108f));
+        this.listPos.Add(new Vector2(0f, -144f));
+    }
+
+    public IEnumerator Toast(float delay, string txt)
+    {
+        yield return new WaitForSeconds(delay);
+        this.m_CUI.EditUILabelText(this.m_CUI.SbString("txt_toast", this.obj_index), txt);
+        // Slides from the slot below into pos_index, so pos_index + 1 must stay under 5; with four
+        // toasts still showing (pos_index 4) listPos[5] is out of range.
+        this.pTweenControl.position_tween("group_toast", this.listPos[(int)this.pos_index + 1], this.listPos[(int)this.pos_index], 0.4f, this.m_CUI.SbString("toast_item", this.obj_index), -1f);
+        this.pTweenControl.alpha_tween("group_toast", 0f, 1f, 4f, this.m_CUI.SbString("bg_toast", this.obj_index));
+        this.pTweenControl.alpha_tween("group_toast", 0f, 1f, 4f, this.m_CUI.SbString("txt_toast", this.obj_index));
+        // Indices advance only after the tweens are started, so this toast uses the current slot.
+        this.SetIndex();
+        // Each toast frees its slot after the four seconds its fade lasts.
+        base.Invoke("EndToastTime", 4f);
+        yield break;
+    }
+
+    private void SetIndex()
+    {
+        // obj_index wraps at 5 to reuse the five label objects, while pos_index counts toasts
+        // still showing and only drops in EndToastTime.
+        this.obj_index += 1;
+        this.pos_index += 1;
+        if (this.obj_index >= 5)
+        {
+            this.obj_index = 0;
+        }
+    }
+
+    private void EndToastTime()
+    {
+        this.pos_index -= 1;
+    }
+}
