@@ -23,3 +23,17 @@ public struct int_dbyte
         part = _part;
     }
 }
+/// <summary>
+/// Placed sticker: its sticker index and position (CUserInfo, the dress file).
+/// </summary>
+public struct int_vector2
+{
+    public int index;
+    public Vector2 pos;
+}
+/// <summary>
+/// Sound entry for an animation index (CSoundControl.GetSoundTable); nothing fills it yet.
+/// </summary>
+public struct stSoundTable
+{
+}

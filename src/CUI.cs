@@ -488,7 +488,7 @@ public class CUI : MonoBehaviour
         ((UIReuseGrid)m_pComponent).InitData(null);
     }
 
-    public void UIReuseGridClearItem(string strUIName, System.Boolean Update)
+    public void UIReuseGridClearItem(string strUIName, System.Boolean Update = false)
     {
         if (!SetUI(strUIName))
             return;
@@ -496,7 +496,7 @@ public class CUI : MonoBehaviour
         ((UIReuseGrid)m_pComponent).ClearItem(Update);
     }
 
-    public void UIReuseGridAddItem(string strUIName, IReuseCellData ListData, System.Boolean Update)
+    public void UIReuseGridAddItem(string strUIName, IReuseCellData ListData, System.Boolean Update = false)
     {
         if (!SetUI(strUIName))
             return;
@@ -1079,7 +1079,7 @@ public class CUI : MonoBehaviour
         ActiveUI(strUIName, bValue, bChild);
     }
 
-    public System.Boolean AddDynamicUI(Component pComponent, System.String strParent, System.String strIndex)
+    public System.Boolean AddDynamicUI(Component pComponent, System.String strParent, System.String strIndex = "")
     {
         if (m_dicUI == null)
             return false;
