@@ -7,6 +7,9 @@ namespace UnityEngine
     {
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
+
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
     }
 
     public class Animation : Behaviour
@@ -15,6 +18,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        public void Clear(bool withChildren = true) { }
     }
 
     public class Collider : Component

@@ -117,7 +117,7 @@ namespace UnityEngine
         // Builds the copy of the tree (objects and components, no life cycle yet), filling the map.
         private static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> dicMap)
         {
-            GameObject dst = new GameObject(src.name, false);
+            GameObject dst = new GameObject(src.name, true);
             dst.m_bActiveSelf = src.m_bActiveSelf;
             dst.tag = src.tag;
             dst.layer = src.layer;

@@ -81,7 +81,7 @@ namespace UnityEngine
                 d += 360f;
             while (d >= 360f)
                 d -= 360f;
-            return d;
+            return d == 0f ? 0f : d;
         }
 
         // The rotation that turns the z axis to forward, keeping y up as far as it can.
