@@ -42,7 +42,7 @@ public static class CAssetControl
     private static readonly string path_bundle = Application.persistentDataPath;
 
     // 원격지 경로
-    private static readonly string path_uri = "http://cdn.example/assetbundle/gfa_a187/";
+    private static readonly string path_uri = Environment.GetEnvironmentVariable("GAME_CDN_URI") ?? "http://cdn.example/assetbundle/gfa_a187/";
 
     // 번들 목록 
     private static List<string> bundle_list = new List<string>();

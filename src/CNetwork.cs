@@ -72,7 +72,7 @@ public class CNetwork : MonoBehaviour
     public Action<Guid, int> onResponseEquipItem;
     public Action<Guid, Guid, byte> onResponseScore;
     public Action<int, byte, int> onResponseGameResult;
-    public Action<Guid, Sticker> onResponseSticker;
+    public Action<Guid, RemoteClass.Sticker> onResponseSticker;
     public Action<Guid, int> onResponseRemoveSticker;
     public Action<UserChat> onResponseChatMessage;
     public Action<int> onResponseReturn;
@@ -118,13 +118,14 @@ public class CNetwork : MonoBehaviour
     {
         // ChangeStateTag tells servers apart by address, so each server must keep a distinct
         // address and port.
-        server_login.m_ip = "203.0.113.10";
+        string ip = Environment.GetEnvironmentVariable("GAME_SERVER_ADDRESS") ?? "203.0.113.10";
+        server_login.m_ip = ip;
         server_login.m_port = 20000;
-        server_lobby.m_ip = "203.0.113.10";
+        server_lobby.m_ip = ip;
         server_lobby.m_port = 22000;
 
         ZNet.NetAddress _room = new ZNet.NetAddress();
-        _room.m_ip = "203.0.113.10";
+        _room.m_ip = ip;
         _room.m_port = 25000;
 
         server_room.Add(_room);
@@ -467,7 +468,7 @@ public class CNetwork : MonoBehaviour
         if (server_now >= Server.Login && connectionInfo != null) {
             m_Core.ReConnect(connectionInfo.addr.m_ip, connectionInfo.addr.m_port);
         } else {
-            m_Core.Connect(server_login.addr, server_login.port, 0, 0, true, false);
+            m_Core.Connect(server_login.m_ip, server_login.m_port, 0, 0, true, false);
         }
     }
 
@@ -524,7 +525,7 @@ public class CNetwork : MonoBehaviour
         }
         else
         {
-            m_Core.Connect(server_login.addr, server_login.port, 0, 0, true, false);
+            m_Core.Connect(server_login.m_ip, server_login.m_port, 0, 0, true, false);
         }
         Debug.Log("connnn");
     }
@@ -801,7 +802,7 @@ public class CNetwork : MonoBehaviour
 
         ExceptionConnect(Server.None, () =>
         {
-            Sticker _sticker = new Sticker();
+            RemoteClass.Sticker _sticker = new RemoteClass.Sticker();
             _sticker.instance = _instance;
             _sticker.index = _index;
             _sticker.x = _x;
@@ -978,7 +979,7 @@ public class CNetwork : MonoBehaviour
     /// </summary>
     bool CompareNetAddr(NetAddress addr1, NetAddress addr2)
     {
-        return addr1.addr == addr2.addr && addr1.port == addr2.port;
+        return addr1.m_ip == addr2.m_ip && addr1.m_port == addr2.m_port;
     }
 
     void UpdateSyncData(List<RoomDataSync> roomdata)

@@ -8,7 +8,7 @@ namespace Rmi
 	/// Message codes shared with the server. Both sides must use the same numbers, so inserting or
 	/// renumbering a code shifts every code after it.
 	/// </summary>
-	public class Common
+	public class Define
 	{
 		/// <summary>
 		/// Codes 0 to 37 are client requests. Each has a matching response starting at 38.
