@@ -53,6 +53,12 @@ namespace ZNet
 			public bool joined;
 		}
 
+		// The engine does not call the game idle while the newest core is busy (CNetwork makes a
+		// new core on each reconnect and pumps only that one).
+		static CoreClientNet s_current;
+		static CoreClientNet() { UnityEngine.EngineLoop.AddBusyCheck(() => s_current != null && s_current.IsBusy()); }
+		public CoreClientNet() { s_current = this; }
+
 		PKProxy m_proxy;
 		PKStub m_stub;
 		Link m_link;
