@@ -424,8 +424,15 @@ namespace UnityEngine
 
         internal static void ReportException(MonoBehaviour mb, string what, Exception e)
         {
+            ReportException(mb.GetType().Name + "." + what, e);
+        }
+
+        // How a script's exception is reported (the engine goes on with the frame); the host reports
+        // the ones its own calls meet the same way.
+        public static void ReportException(string where, Exception e)
+        {
             s_iErrorCount++;
-            Console.WriteLine("exception: " + mb.GetType().Name + "." + what + ": " + e);
+            Console.WriteLine("exception: " + where + ": " + e);
         }
 
         private static void RunStarts()
