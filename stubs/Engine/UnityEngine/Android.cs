@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className) { throw new NotSupportedException("no Java VM: " + className); }
         protected AndroidJavaObject() { }
 
         public T Call<T>(string methodName, params object[] args) { throw new NotSupportedException("no Java VM"); }

@@ -56,7 +56,7 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 
         // By its full name or by its file name without extension, case aside.
-        public Object LoadAsset(string name, Type type)
+        private Object LoadAsset(string name, Type type)
         {
             string strFull = m_lstNames.Find(x => string.Equals(x, name, StringComparison.OrdinalIgnoreCase));
             if (strFull == null)
@@ -125,7 +125,7 @@ namespace UnityEngine
     {
         private string m_strHex;
 
-        public static Hash128 Parse(string hashString)
+        internal static Hash128 Parse(string hashString)
         {
             Hash128 h;
             h.m_strHex = hashString.Trim().ToLowerInvariant();
@@ -135,7 +135,5 @@ namespace UnityEngine
         public override bool Equals(object obj) { return obj is Hash128 && ToString() == ((Hash128)obj).ToString(); }
         public override int GetHashCode() { return ToString().GetHashCode(); }
         public override string ToString() { return m_strHex ?? "00000000000000000000000000000000"; }
-        public static bool operator ==(Hash128 a, Hash128 b) { return a.Equals(b); }
-        public static bool operator !=(Hash128 a, Hash128 b) { return !a.Equals(b); }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AudioSource and AudioClip: nothing is heard; a source keeps its clip,
-// volume and mute, and plays for the clip's length (or until stopped, when it loops).
+// volume and mute, and plays for the clip's length or until stopped.
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
@@ -14,8 +14,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool mute = false;
-        public bool loop = false;
-        public bool playOnAwake = true;
         private bool m_bPlaying = false;
         private bool m_bPaused = false;
         private float m_fEndTime = 0f;
@@ -24,7 +22,7 @@ namespace UnityEngine
         {
             get
             {
-                if (m_bPlaying && !m_bPaused && !loop && Time.unscaledTime >= m_fEndTime)
+                if (m_bPlaying && !m_bPaused && Time.unscaledTime >= m_fEndTime)
                     m_bPlaying = false;
                 return m_bPlaying && !m_bPaused;
             }

@@ -16,26 +16,12 @@ namespace UnityEngine
             get { return m_pGameObject.name; }
             set { m_pGameObject.name = value; }
         }
-        public string tag
-        {
-            get { return m_pGameObject.tag; }
-            set { m_pGameObject.tag = value; }
-        }
-        public bool CompareTag(string tag) { return m_pGameObject.tag == tag; }
 
         public Component GetComponent(Type type) { return m_pGameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_pGameObject.GetComponent<T>(); }
-        public Component GetComponent(string type) { return m_pGameObject.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return m_pGameObject.GetComponents(type); }
         public T[] GetComponents<T>() { return m_pGameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_pGameObject.GetComponentInChildren(type); }
-        public T GetComponentInChildren<T>() { return m_pGameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return m_pGameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type) { return m_pGameObject.GetComponentsInChildren(type); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_pGameObject.GetComponentsInChildren(type, includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return m_pGameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_pGameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_pGameObject.GetComponentInParent<T>(); }
     }
 
     public class Behaviour : Component
@@ -55,6 +41,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return m_bEnabled && m_pGameObject != null && m_pGameObject.activeInHierarchy; } }
+        internal bool isActiveAndEnabled { get { return m_bEnabled && m_pGameObject != null && m_pGameObject.activeInHierarchy; } }
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
 
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
@@ -28,7 +27,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center = Vector3.zero;
         public Vector3 size = Vector3.one;
     }
 

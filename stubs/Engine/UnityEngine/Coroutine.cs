@@ -1,6 +1,5 @@
 // Stand-in for the engine's yield instructions: Coroutine (a running StartCoroutine),
 // WaitForSeconds (scaled time), WaitForEndOfFrame, CustomYieldInstruction and AsyncOperation.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -50,14 +49,11 @@ namespace UnityEngine
             get { return m_bAllowSceneActivation; }
             set { m_bAllowSceneActivation = value; }
         }
-        public event Action<AsyncOperation> completed;
 
         internal void Finish()
         {
             m_fProgress = 1f;
             m_bDone = true;
-            if (completed != null)
-                completed(this);
         }
     }
 }

@@ -37,7 +37,6 @@ namespace UnityEngine
         private const double FRAME_SECONDS = 1.0 / 60.0;
         private const float MAX_DELTA_TIME = 1f / 3f;
         private static double s_dLastFrame = -1.0;
-        private static bool s_bInFrame = false;
 
         private static List<GameObject> s_lstRoots = new List<GameObject>();
         private static List<MonoBehaviour> s_lstBehaviours = new List<MonoBehaviour>();
@@ -68,7 +67,23 @@ namespace UnityEngine
 
         public static bool quitRequested { get { return s_bQuitRequested; } }
         public static int errorCount { get { return s_iErrorCount; } }
-        public static string sceneName { get { return UnityEngine.SceneManagement.SceneManager.activeName; } }
+
+        // Every live component of the type (derived types too) on the objects of the scene and the
+        // objects kept by DontDestroyOnLoad, inactive ones included, in tree order. View templates
+        // (Resources.Load) are not in it.
+        public static List<Component> FindAll(Type type)
+        {
+            List<Component> lst = new List<Component>();
+            foreach (GameObject go in SceneObjects())
+            {
+                foreach (Component c in go.m_lstComponents)
+                {
+                    if (type.IsInstanceOfType(c) && !c.m_bDestroyed)
+                        lst.Add(c);
+                }
+            }
+            return lst;
+        }
 
         // Runs frames until the game is idle (see IsIdle), at least one, for at most maxSeconds of
         // frame time. Returns whether it ended idle.
@@ -115,15 +130,9 @@ namespace UnityEngine
             return true;
         }
 
-        // Sends OnApplicationPause(pause) to every script.
-        public static void ApplicationPause(bool pause)
-        {
-            foreach (MonoBehaviour mb in new List<MonoBehaviour>(s_lstBehaviours))
-                SendMessage(mb, "OnApplicationPause", pause);
-        }
-
-        // Sends OnApplicationQuit to every script (once).
-        public static void Quit()
+        // Sends OnApplicationQuit to every script (once), after the frame in which Application.Quit
+        // was called.
+        private static void Quit()
         {
             if (s_bQuitDone)
                 return;
@@ -150,14 +159,12 @@ namespace UnityEngine
             s_dLastFrame = dNow;
 
             Time.s_iFrameCount++;
-            Time.s_fUnscaledDeltaTime = fDelta;
             Time.s_fUnscaledTime += fDelta;
             Time.s_fDeltaTime = fDelta * Time.timeScale;
             Time.s_fTime += Time.s_fDeltaTime;
 
             Input.s_setDown = s_setNextKeys;
             s_setNextKeys = new HashSet<KeyCode>();
-            s_bInFrame = true;
             try
             {
                 foreach (IPending p in s_lstPending.ToArray())
@@ -190,7 +197,6 @@ namespace UnityEngine
             }
             finally
             {
-                s_bInFrame = false;
                 Input.s_setDown = new HashSet<KeyCode>();
             }
             if (s_bQuitRequested)
@@ -474,11 +480,6 @@ namespace UnityEngine
             s_lstInvokes.RemoveAll(x => ReferenceEquals(x.pOwner, mb) && (name == null || x.strMethod == name));
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            return s_lstInvokes.Exists(x => ReferenceEquals(x.pOwner, mb) && (name == null || x.strMethod == name));
-        }
-
         private static void RunInvokes()
         {
             foreach (CInvoke inv in s_lstInvokes.ToArray())
@@ -588,7 +589,5 @@ namespace UnityEngine
         #endregion
 
         internal static void AddPending(IPending p) { s_lstPending.Add(p); }
-
-        internal static bool inFrame { get { return s_bInFrame; } }
     }
 }

@@ -13,10 +13,6 @@ namespace UnityEngine
         internal bool m_bKeepOnLoad = false;
         private Transform m_pTransform;
 
-        public string tag = "Untagged";
-        public int layer = 0;
-
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true)
         {
             EngineLoop.AddRoot(this);
@@ -38,7 +34,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_pTransform; } }
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return m_bActiveSelf; } }
         public bool activeInHierarchy
@@ -96,47 +91,17 @@ namespace UnityEngine
             Component c = GetComponent(typeof(T));
             return c == null ? default(T) : (T)(object)c;
         }
-        public Component GetComponent(string type)
-        {
-            for (int i = 0; i < m_lstComponents.Count; ++i)
-            {
-                if (m_lstComponents[i].GetType().Name == type && !m_lstComponents[i].m_bDestroyed)
-                    return m_lstComponents[i];
-            }
-            return null;
-        }
 
-        public Component[] GetComponents(Type type) { return Collect<Component>(type, false, false).ToArray(); }
         public T[] GetComponents<T>() { return Collect<T>(typeof(T), false, false).ToArray(); }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            List<Component> lst = Collect<Component>(type, true, includeInactive);
-            return lst.Count > 0 ? lst[0] : null;
-        }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             List<T> lst = Collect<T>(typeof(T), true, includeInactive);
             return lst.Count > 0 ? lst[0] : default(T);
         }
 
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Collect<Component>(type, true, includeInactive).ToArray(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(typeof(T), true, includeInactive).ToArray(); }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_pTransform; t != null; t = t.parent)
-            {
-                Component c = t.gameObject.GetComponent(typeof(T));
-                if (c != null && t.gameObject.activeInHierarchy)
-                    return (T)(object)c;
-            }
-            return default(T);
-        }
 
         // Tree order: this object's components (Transform first), then each child's, depth first.
         private List<T> Collect<T>(Type type, bool bChildren, bool bIncludeInactive)
@@ -160,8 +125,6 @@ namespace UnityEngine
             for (int i = 0; i < m_pTransform.childCount; ++i)
                 m_pTransform.GetChild(i).gameObject.CollectInto(lst, type, true, bIncludeInactive);
         }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         // Active objects only; a name with '/' is a path from a root object.
         public static GameObject Find(string name)

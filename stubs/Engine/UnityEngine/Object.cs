@@ -49,11 +49,6 @@ namespace UnityEngine
                 return;
             EngineLoop.ScheduleDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsNull(obj))
-                EngineLoop.DestroyNow(obj);
-        }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -78,7 +73,7 @@ namespace UnityEngine
         }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
-        public static Object Instantiate(Object original)
+        private static Object Instantiate(Object original)
         {
             if (ReferenceEquals(original, null))
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -95,32 +90,13 @@ namespace UnityEngine
             EngineLoop.RefreshActive(clone);
             return c != null ? dicMap[c] : clone;
         }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            Object o = Instantiate(original);
-            Transform t = o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
-            t.SetParent(parent, instantiateInWorldSpace);
-            return o;
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Instantiate(original);
-            Transform t = o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return o;
-        }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent, false); }
 
         // Builds the copy of the tree (objects and components, no life cycle yet), filling the map.
         private static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> dicMap)
         {
             GameObject dst = new GameObject(src.name, true);
             dst.m_bActiveSelf = src.m_bActiveSelf;
-            dst.tag = src.tag;
-            dst.layer = src.layer;
             dicMap[src] = dst;
             dicMap[src.transform] = dst.transform;
             if (parent != null)

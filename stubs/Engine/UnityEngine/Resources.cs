@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         private byte[] m_btData;
 
-        public TextAsset(string text) { m_btData = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(string name, byte[] data)
         {
             this.name = name;
@@ -21,7 +20,6 @@ namespace UnityEngine
         }
 
         public byte[] bytes { get { return m_btData; } }
-        public string text { get { return Encoding.UTF8.GetString(m_btData); } }
     }
 
     public static class Resources
@@ -31,9 +29,6 @@ namespace UnityEngine
         private static readonly string[] s_strTextureExts = { ".png", ".jpg" };
         private static readonly string[] s_strAudioExts = { ".wav", ".ogg", ".mp3" };
         private static Dictionary<string, Object> s_dicLoaded = new Dictionary<string, Object>();
-
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -111,7 +106,7 @@ namespace UnityEngine
                 return ViewReader.Read(Encoding.UTF8.GetString(data), strWhere);
             if (Array.IndexOf(s_strTextureExts, strExt) >= 0)
             {
-                Texture2D tex = new Texture2D(0, 0);
+                Texture2D tex = new Texture2D();
                 tex.name = strName;
                 tex.LoadImage(data);
                 return tex;

@@ -7,15 +7,12 @@ namespace UnityEngine
         internal static float s_fTime = 0f;
         internal static float s_fDeltaTime = 0f;
         internal static float s_fUnscaledTime = 0f;
-        internal static float s_fUnscaledDeltaTime = 0f;
         internal static int s_iFrameCount = 0;
         private static float s_fTimeScale = 1f;
 
         public static float time { get { return s_fTime; } }
         public static float deltaTime { get { return s_fDeltaTime; } }
         public static float unscaledTime { get { return s_fUnscaledTime; } }
-        public static float unscaledDeltaTime { get { return s_fUnscaledDeltaTime; } }
-        public static float realtimeSinceStartup { get { return (float)EngineLoop.s_swClock.Elapsed.TotalSeconds; } }
         public static int frameCount { get { return s_iFrameCount; } }
         public static float timeScale
         {

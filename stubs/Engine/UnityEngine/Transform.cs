@@ -20,8 +20,7 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform parent) { SetParent(parent, true); }
-        public void SetParent(Transform parent, bool worldPositionStays)
+        private void SetParent(Transform parent, bool worldPositionStays)
         {
             if (ReferenceEquals(parent, m_pParent))
                 return;
@@ -49,17 +48,6 @@ namespace UnityEngine
         {
             m_pParent = parent;
             parent.m_lstChildren.Add(this);
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_pParent != null)
-                    t = t.m_pParent;
-                return t;
-            }
         }
 
         public int childCount { get { return m_lstChildren.Count; } }
@@ -90,7 +78,7 @@ namespace UnityEngine
         public Vector3 localScale { get { return m_v3LocalScale; } set { m_v3LocalScale = value; } }
         public Vector3 localEulerAngles { get { return m_qLocalRotation.eulerAngles; } set { m_qLocalRotation = Quaternion.Euler(value); } }
 
-        public Vector3 lossyScale
+        private Vector3 lossyScale
         {
             get { return m_pParent == null ? m_v3LocalScale : Vector3.Scale(m_pParent.lossyScale, m_v3LocalScale); }
         }
@@ -100,7 +88,6 @@ namespace UnityEngine
             get { return m_pParent == null ? m_qLocalRotation : m_pParent.rotation * m_qLocalRotation; }
             set { m_qLocalRotation = m_pParent == null ? value : Quaternion.Inverse(m_pParent.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -108,8 +95,8 @@ namespace UnityEngine
             set { m_v3LocalPosition = m_pParent == null ? value : m_pParent.InverseTransformPoint(value); }
         }
 
-        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-        public Vector3 InverseTransformPoint(Vector3 p)
+        private Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        private Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = Quaternion.Inverse(rotation) * (p - position);
             Vector3 s = lossyScale;

@@ -12,17 +12,14 @@ namespace UnityEngine
         private WebCall m_pCall;
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             m_strUrl = url;
             m_pCall = new WebCall(url, postData, headers, null);
         }
 
-        public string url { get { return m_strUrl; } }
         public bool isDone { get { return m_pCall.bDone; } }
         public override bool keepWaiting { get { return !m_pCall.bDone; } }
-        public float progress { get { return m_pCall.bDone ? 1f : 0f; } }
 
         public string error
         {
@@ -46,7 +43,7 @@ namespace UnityEngine
         {
             get
             {
-                Texture2D tex = new Texture2D(2, 2);
+                Texture2D tex = new Texture2D();
                 tex.LoadImage(m_pCall.btData);
                 return tex;
             }

@@ -9,7 +9,6 @@ namespace UnityEngine.Networking
         internal byte[] m_btData = new byte[0];
 
         public byte[] data { get { return m_btData; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(m_btData); } }
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
@@ -28,12 +27,6 @@ namespace UnityEngine.Networking
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri); }
 
-        public string url
-        {
-            get { return m_strUrl; }
-            set { m_strUrl = value; }
-        }
-
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             UnityWebRequestAsyncOperation op = new UnityWebRequestAsyncOperation();
@@ -47,9 +40,8 @@ namespace UnityEngine.Networking
         }
 
         public bool isDone { get { return m_pCall != null && m_pCall.bDone; } }
-        public bool isNetworkError { get { return isDone && m_pCall.strNetworkError != null; } }
+        private bool isNetworkError { get { return isDone && m_pCall.strNetworkError != null; } }
         public bool isHttpError { get { return isDone && m_pCall.strNetworkError == null && m_pCall.lResponseCode >= 400; } }
-        public long responseCode { get { return isDone ? m_pCall.lResponseCode : 0; } }
 
         public string error
         {

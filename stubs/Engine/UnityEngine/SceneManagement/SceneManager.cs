@@ -15,9 +15,6 @@ namespace UnityEngine.SceneManagement
         }
 
         private static List<CLoad> s_lstLoads = new List<CLoad>();
-        private static string s_strActive = string.Empty;
-
-        internal static string activeName { get { return s_strActive; } }
 
         // The load is read in the next frame (progress 0.9); it is put in place in the first frame
         // after that in which allowSceneActivation is true.
@@ -57,7 +54,6 @@ namespace UnityEngine.SceneManagement
                 if (!go.m_bKeepOnLoad)
                     EngineLoop.DestroyNow(go);
             }
-            s_strActive = sceneName;
             Console.WriteLine("scene: " + sceneName);
             Type type;
             if (EngineLoop.s_dicScenes.TryGetValue(sceneName, out type))
