@@ -1,9 +1,13 @@
 // Stand-in for NGUI's UILabel with the game's own languageCode field (the text code that
-// CUI.EditLanguageText looks up): the text is kept and printed when it changes while shown.
+// CUI.EditLanguageText looks up): the text is kept, and printed once it has stayed the same for a
+// moment while shown, so that text typed out a letter at a time prints once.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UILabel : UIWidget
 {
+	private const float PRINT_DELAY = 0.1f;
+
 	public int languageCode;
 	public int fontSize = 20;
 	public int spacingY;
@@ -11,6 +15,12 @@ public class UILabel : UIWidget
 	public Color gradientTop = Color.white;
 
 	private string m_strText = string.Empty;
+	private string m_strPrinted = string.Empty;
+	[System.NonSerialized]
+	private float m_fChangedTime;
+
+	// Labels whose new text is not printed yet; the game is not idle while there are any.
+	private static HashSet<UILabel> s_setPending;
 
 	public string text
 	{
@@ -23,8 +33,42 @@ public class UILabel : UIWidget
 				return;
 
 			m_strText = value;
-			Show("label", m_strText.Replace("\n", "\\n"));
+			if (!m_bShown)
+			{
+				m_strPrinted = m_strText;
+				return;
+			}
+
+			if (s_setPending == null)
+			{
+				s_setPending = new HashSet<UILabel>();
+				EngineLoop.AddBusyCheck(() => s_setPending.Count > 0);
+			}
+			s_setPending.Add(this);
+			m_fChangedTime = Time.unscaledTime;
 		}
+	}
+
+	void Update()
+	{
+		if (s_setPending == null || !s_setPending.Contains(this) || Time.unscaledTime - m_fChangedTime < PRINT_DELAY)
+			return;
+
+		s_setPending.Remove(this);
+		if (m_strText == m_strPrinted)
+			return;
+
+		m_strPrinted = m_strText;
+		Show("label", m_strText.Replace("\n", "\\n"));
+	}
+
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+		// Text that was hidden again before it was printed was not seen.
+		if (s_setPending != null)
+			s_setPending.Remove(this);
+		m_strPrinted = m_strText;
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIWidget, the base of labels, sprites and textures: colour, size and pivot are
 // kept as state, nothing is drawn. Widgets (and panels) print a line when they are shown or hidden.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -23,13 +24,15 @@ public class UIWidget : MonoBehaviour
 	public Pivot pivot = Pivot.Center;
 
 	// True while the widget is in the scene, active and enabled (between OnEnable and OnDisable).
-	private bool m_bShown;
+	[System.NonSerialized]
+	protected bool m_bShown;
 
-	// The object last printed as shown or hidden, so that its children, which follow it in the same
-	// frame, are not printed again.
-	private static GameObject s_goLastShown;
-	private static bool s_bLastShown;
-	private static int s_iLastFrame = -1;
+	// The objects printed as shown or hidden in this frame (or since the host's action began): what
+	// appears or disappears with them (their children) is not printed again.
+	private static HashSet<GameObject> s_setShown = new HashSet<GameObject>();
+	private static HashSet<GameObject> s_setHidden = new HashSet<GameObject>();
+	private static int s_iGroupFrame = -1;
+	private static bool s_bGroupEnded;
 
 	public float alpha
 	{
@@ -43,13 +46,13 @@ public class UIWidget : MonoBehaviour
 		height = h;
 	}
 
-	void OnEnable()
+	protected virtual void OnEnable()
 	{
 		m_bShown = true;
 		PrintShown(gameObject, true);
 	}
 
-	void OnDisable()
+	protected virtual void OnDisable()
 	{
 		m_bShown = false;
 		PrintShown(gameObject, false);
@@ -64,6 +67,12 @@ public class UIWidget : MonoBehaviour
 			Debug.Log(strKind + " " + name + ": " + strValue);
 	}
 
+	void LateUpdate()
+	{
+		// A frame's changes end here, so the host's next action starts a new group.
+		s_bGroupEnded = true;
+	}
+
 	/// <summary>
 	/// "shown NAME" or "hidden NAME" for the topmost widget object that appears or disappears. An
 	/// object destroyed while shown is not printed as hidden: that is a scene or popup going away,
@@ -71,10 +80,20 @@ public class UIWidget : MonoBehaviour
 	/// </summary>
 	internal static void PrintShown(GameObject go, bool bShown)
 	{
-		bool bInactive = false;
-		for (Transform t = go.transform; t != null; t = t.parent)
+		if (s_bGroupEnded || s_iGroupFrame != Time.frameCount)
 		{
-			if (s_iLastFrame == Time.frameCount && s_bLastShown == bShown && t.gameObject == s_goLastShown)
+			s_setShown.Clear();
+			s_setHidden.Clear();
+			s_iGroupFrame = Time.frameCount;
+			s_bGroupEnded = false;
+		}
+		if (bShown ? s_setShown.Contains(go) : s_setHidden.Contains(go))
+			return;
+
+		bool bInactive = !go.activeSelf;
+		for (Transform t = go.transform.parent; t != null; t = t.parent)
+		{
+			if (s_setShown.Contains(t.gameObject) || (!bShown && s_setHidden.Contains(t.gameObject)))
 				return;
 			if (!t.gameObject.activeSelf)
 				bInactive = true;
@@ -82,9 +101,7 @@ public class UIWidget : MonoBehaviour
 		if (!bShown && !bInactive)
 			return;
 
-		s_goLastShown = go;
-		s_bLastShown = bShown;
-		s_iLastFrame = Time.frameCount;
+		(bShown ? s_setShown : s_setHidden).Add(go);
 		Debug.Log((bShown ? "shown " : "hidden ") + go.name);
 	}
 }
