@@ -13,6 +13,8 @@ namespace UnityEngine
         internal IEnumerator m_pRoutine;
         internal Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_pWait;        // what the innermost iterator yielded last
+        internal IEnumerator m_pWaitIter;   // the iterator that yielded it
+        internal bool m_bMoved;         // it yielded something else, or from elsewhere, than the time before
         internal int m_iWaitFrame;      // the frame it yielded in
         internal float m_fWakeTime;     // for WaitForSeconds
         internal bool m_bDone;

@@ -114,7 +114,7 @@ namespace UnityEngine
             for (int i = 0; i < s_lstCoroutines.Count; ++i)
             {
                 object pWait = s_lstCoroutines[i].m_pWait;
-                if (pWait is WaitForSeconds || (pWait is AsyncOperation && !((AsyncOperation)pWait).isDone))
+                if (s_lstCoroutines[i].m_bMoved || pWait is WaitForSeconds || (pWait is AsyncOperation && !((AsyncOperation)pWait).isDone))
                     return false;
             }
             for (int i = 0; i < s_lstBehaviours.Count; ++i)
@@ -555,6 +555,8 @@ namespace UnityEngine
                     co.m_stack.Push((IEnumerator)y);
                     continue;
                 }
+                co.m_bMoved = !ReferenceEquals(e, co.m_pWaitIter) || !Equals(y, co.m_pWait);
+                co.m_pWaitIter = e;
                 co.m_pWait = y;
                 co.m_iWaitFrame = Time.frameCount;
                 if (y is WaitForSeconds)
