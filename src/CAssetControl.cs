@@ -39,7 +39,7 @@ public static class CAssetControl
     }
 
     // 디렉토리 경로
-    private static readonly string path_bundle = Application.persistentDataPath;
+    private static readonly string path_bundle = Application.persistentDataPath + '/';
 
     // 원격지 경로
     private static readonly string path_uri = Environment.GetEnvironmentVariable("GAME_CDN_URI") ?? "http://cdn.example/assetbundle/gfa_a187/";
@@ -140,8 +140,6 @@ public static class CAssetControl
     /// 
     public static void Confirm(MonoBehaviour mono, Action handle_init = null)
     {
-        m_patch_state = state_patch.none;
-
         // 패치정보 파일 다운로드
         mono.StartCoroutine(DownloadBundle(mono, "state.xml", (file) =>
         {
