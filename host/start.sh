@@ -8,8 +8,9 @@ top="$(cd "$(dirname "$0")/.." && pwd)"
 dotnet build -v q -nologo --tl:off "$top/host/Host.csproj" >&2
 dotnet build -v q -nologo --tl:off "$top/stubs/Server/Server.csproj" >&2
 
-dotnet "$top/stubs/Server/bin/Debug/net10.0/Server.dll" ${SERVER_OPTIONS:-} 2>&1 | sed -u 's/^/[server] /' &
-trap 'pkill -f "$top/stubs/Server/bin/Debug/net10.0/Server.dll"' EXIT
+dotnet "$top/stubs/Server/bin/Debug/net10.0/Server.dll" ${SERVER_OPTIONS:-} > >(sed -u 's/^/[server] /') 2>&1 &
+server=$!
+trap 'kill $server' EXIT
 until (exec 3<>/dev/tcp/127.0.0.1/28080) 2>/dev/null; do sleep 0.2; done
 
 export GAME_SERVER_ADDRESS=127.0.0.1
