@@ -33,6 +33,8 @@ public class CChildFriendInfoUI : CChildUI
         else
             m_CUI.SetPopupChildID("child_friendinfo(Clone)", CChildUI.EChildID.friendinfo);
         m_CUI.EditButtonTrigger("btn_profile_close", this, "fn_profile_close");
+        // Poke and add friend toast through the toast child, which only Lobby and Coordi add.
+        m_CUI.AddChildUI(CChildUI.EChildID.toast);
 
         // InfoPlayer may run before Start; this flag lets it wait.
         m_bLoad = true;    // Load완료 - Yield에 의한 공백문제 해결.
@@ -76,13 +78,12 @@ public class CChildFriendInfoUI : CChildUI
         m_CUI.EditButtonTrigger("btn_add", this, "fn_friend", pUserinfo);
         m_CUI.EditButtonTrigger("btn_report", this, "fn_report", pUserinfo);
 
-        // Poke is disabled from the viewing user's own state, not this profile's user.
-        m_CUI.SetUIButtonEnabled("btn_poke", !pUserControl.CheckPoke(pUserControl.UserID));
-        SetMuteText();
+        m_CUI.SetUIButtonEnabled("btn_poke", !pUserControl.CheckPoke(pUserinfo.UserID));
+        SetMuteText(pUserinfo.UserID);
     }
 
-    private void SetMuteText() {
-        if (pUserControl.CheckMute(pUserControl.UserID))
+    private void SetMuteText(System.Guid userid) {
+        if (pUserControl.CheckMute(userid))
         {
             m_CUI.EditUILabelText("txt_btn_mute", "UnMute");
         }
@@ -98,7 +99,7 @@ public class CChildFriendInfoUI : CChildUI
         m_CUI.SetUIButtonEnabled("btn_poke", false, true);
         if (pUserControl.CheckPoke(pFriendInfo.UserID)) return;
 
-        pUserControl.CheckPoke(pFriendInfo.UserID);
+        pUserControl.AddPoke(pFriendInfo.UserID);
         StartCoroutine(CSingletonMono<CChildToastUI>.Instance.Toast(1f, m_CUI.SbString(new object[] { pFriendInfo.Nick, pLangControl.GetText(15038) })));
         CSingletonMono<CNetwork>.Instance.friendPoke(pFriendInfo.UserID);
         // Poke and mute state are kept in the account file, so each change is saved.
@@ -109,7 +110,7 @@ public class CChildFriendInfoUI : CChildUI
     {
         pUserControl.ProcessMute(pFriendInfo.UserID);
         CSingleton<CFileControl>.Instance.SaveAccount();
-        SetMuteText();
+        SetMuteText(pFriendInfo.UserID);
     }
 
     private void fn_friend(CUserInfo pFriendInfo)

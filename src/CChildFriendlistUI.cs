@@ -106,6 +106,11 @@ public class CChildFriendlistUI : CChildUI
         m_CUI.RemovePopupUI("child_friendlist(Clone)", true);
     }
 
+    void fn_close_message()
+    {
+        m_CUI.RemovePopupUI("p_ok_base(Clone)", true);
+    }
+
     /// <summary>
     /// userid is the friend or requester; request true accepts, false declines. Nothing happens
     /// while the network is down.

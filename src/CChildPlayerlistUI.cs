@@ -110,7 +110,7 @@ public class CChildPlayerlistUI : CChildUI
 		}
 	}
 
-	private void fn_friend (byte index, System.Guid friend_id, string frined_nick) {
+	private void fn_friend (int index, System.Guid friend_id, string frined_nick) {
 		// Button disabled first so repeated taps send only one request. Re-enabled only when the
 		// list is rebuilt.
 		m_CUI.SetUIButtonEnabled (m_CUI.SbString ("player_btn_add", index), false);
@@ -120,7 +120,7 @@ public class CChildPlayerlistUI : CChildUI
 			m_CUI.SbString(frined_nick, pLangControl.GetText (15039))));
 	}
 
-	private void fn_mute (byte index, System.Guid friend_id) {
+	private void fn_mute (int index, System.Guid friend_id) {
 		m_CUI.SetUIButtonEnabled (m_CUI.SbString ("player_btn_cut", index), false);
 		// Mute is persisted immediately because there is no save step on close.
 		pUserControl.ProcessMute (friend_id);

@@ -51,9 +51,7 @@ public class CChildReportUI : CChildUI
 			m_CUI.SetPopupChildID("child_report(Clone)", EChildID.report);
 		}
 
-		// The send and cancel buttons target m_CUI rather than this object, with the user id as
-		// the argument.
-		m_CUI.EditButtonTrigger("btn_report_send", m_CUI, "fn_send_report", userid);
+		m_CUI.EditButtonTrigger("btn_report_send", this, "fn_send_report", userid);
 		m_CUI.EditButtonTrigger("btn_report_cancel", m_CUI, "fn_ui_close", "child_report(Clone)");
 		m_CUI.EditButtonTrigger("report_back", m_CUI, "fn_ui_close", "child_report(Clone)");
 		m_CUI.EditUILabelText("report_nick", nick);
@@ -65,9 +63,9 @@ public class CChildReportUI : CChildUI
 		}
 		uiinput = old.GetComponent<UIInput>();
 		uiinput.onSubmit.Clear();
-		// The submit delegate has no bound Guid, so pressing Enter calls fn_send_report without
-		// the user id the button passes.
-		uiinput.onSubmit.Add(new EventDelegate(this, "fn_send_report"));
+		EventDelegate pSubmit = new EventDelegate(this, "fn_send_report");
+		pSubmit.parameters[0] = new EventDelegate.Parameter(userid);
+		uiinput.onSubmit.Add(pSubmit);
 	}
 
 	void fn_send_report(Guid userid)
@@ -81,8 +79,8 @@ public class CChildReportUI : CChildUI
 			pVisualControl.AddPopupUI("global_prefabs/", "p_ok_base", EChildID.none, "Anchor");
 
 			m_CUI.EditUILabelText("txt_ok_base", 15042);
-			m_CUI.EditButtonTrigger("btn_ok_base_ok", m_CUI, "fn_report_close");
-			m_CUI.EditButtonTrigger("ok_base_bg", m_CUI, "fn_report_close");
+			m_CUI.EditButtonTrigger("btn_ok_base_ok", this, "fn_report_close");
+			m_CUI.EditButtonTrigger("ok_base_bg", this, "fn_report_close");
 		};
 
 		string str = string.Empty;

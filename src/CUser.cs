@@ -114,24 +114,24 @@ public class CUser
         }
     }
     /// <summary>
-    /// Marks each pending request as accessed only when its id appears in the given list. Every
-    /// other request is set back to false.
+    /// Marks each friend as accessed only when its id appears in the given list. Every other
+    /// friend is set back to false.
     /// </summary>
     public void UpdateNetFriendAccess(List<RemoteClass.SCAccess> list)
     {
-        for (int i = 0; i < pRequests.Count; i++)
+        for (int i = 0; i < pFriends.Count; i++)
         {
             bool bAccess = false;
             for(int j = 0; j < list.Count; j++)
             {
-                if (pRequests[i].UserID == list[j].userID)
+                if (pFriends[i].UserID == list[j].userID)
                 {
                     bAccess = true;
                     break;
                 }
             }
 
-            pRequests[i].m_bAccess = bAccess;
+            pFriends[i].m_bAccess = bAccess;
         }
     }
     /// <summary>
