@@ -45,13 +45,16 @@ public class StartTests
 		using (CGameRun run = new CGameRun())
 		{
 			string strOut = run.Play("tap btn_ok_base_ok", "call fn_login_type GUEST",
-				"type input_nick", "tap btn_ok_base_ok", "type input_nick Tester", "tap btn_no_base_ok", "call fn_login");
+				"type input_nick", "tap btn_ok_base_ok", "type input_nick Tester", "tap btn_no_base_ok", "call fn_login", "key escape");
 
 			Assert.Contains("shown child_nickname(Clone)", strOut);
 			Assert.Contains("label txt_ok_base: Please enter a nickname.", strOut);
 			Assert.Contains("label txt_no_base: Use \"Tester\" as your nickname?", strOut);
 			Assert.Contains("scene: Main", strOut);
 			Assert.Contains("Tester", File.ReadAllText(run.strDataPath + "account.xml"));
+			// Escape on Main enters Title a second time: the patch and the tables are not loaded again.
+			Assert.Contains("scene: Title", strOut.Substring(strOut.IndexOf("scene: Main")));
+			Assert.DoesNotContain("exception:", strOut);
 
 			// Started again, the same user logs in with no nickname panel.
 			strOut = run.Play("call fn_login_type GUEST", "call fn_login");
