@@ -114,24 +114,26 @@ public class CUser
         }
     }
     /// <summary>
-    /// Marks each friend as accessed only when its id appears in the given list. Every other
-    /// friend is set back to false.
+    /// Marks each friend and pending request as accessed only when its id appears in the given
+    /// list. Every other one is set back to false.
     /// </summary>
     public void UpdateNetFriendAccess(List<RemoteClass.SCAccess> list)
     {
-        for (int i = 0; i < pFriends.Count; i++)
+        List<CUserInfo> users = new List<CUserInfo>(pFriends);
+        users.AddRange(pRequests);
+        for (int i = 0; i < users.Count; i++)
         {
             bool bAccess = false;
             for(int j = 0; j < list.Count; j++)
             {
-                if (pFriends[i].UserID == list[j].userID)
+                if (users[i].UserID == list[j].userID)
                 {
                     bAccess = true;
                     break;
                 }
             }
 
-            pFriends[i].m_bAccess = bAccess;
+            users[i].m_bAccess = bAccess;
         }
     }
     /// <summary>

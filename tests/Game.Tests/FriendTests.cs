@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using RemoteClass;
+using Xunit;
+
+// Job 9: the friend list (online state, requests accepted or declined) and friend info (poke, mute,
+// add, report), from Main and from a room's player list.
+public class FriendTests
+{
+	private static readonly string[] s_strNewUser = { "tap btn_ok_base_ok", "call fn_login_type GUEST", "type input_nick NICK", "tap btn_no_base_ok", "call fn_login" };
+
+	private static string[] Actions(string strNick, params string[] actions)
+	{
+		List<string> list = new List<string>(s_strNewUser);
+		list[2] = "type input_nick " + strNick;
+		list.AddRange(actions);
+		return list.ToArray();
+	}
+
+	// Two clients: Bob joins Alice's room, pokes her, asks to be friends and reports her from the
+	// player list's friend info; Alice, back on Main, sees his request with ONLINE and accepts it.
+	[Fact]
+	public void RoomPlayerAsksToBeFriendsAndIsAcceptedFromMain()
+	{
+		using (CGameRun run = new CGameRun())
+		{
+			string strPathA = run.strDataPath;
+			Task<string> pA = Task.Run(() => run.Play(Actions("Alice", "call fn_select_mode", "tap btn_mode1", "wait 20",
+				"call fn_main", "call fn_friendlist", "tap btn_tab_request", "tap btn_request_ok0_elm")));
+			while (!run.strServerOutput.Contains("[room] join Alice") && !pA.IsCompleted)
+				Thread.Sleep(100);
+
+			run.strDataPath = Path.Combine(Path.GetTempPath(), "game_" + Guid.NewGuid().ToString("N")) + "/";
+			string strB = run.Play(Actions("Bob", "call fn_select_mode", "tap btn_mode1", "wait 2", "call fn_players",
+				"tap player_info_group1", "tap btn_poke", "tap btn_add", "tap btn_report", "type input_report Rude words",
+				"tap btn_ok_base_ok", "wait 25"));
+			string strA = pA.Result;
+			Directory.Delete(strPathA, true);
+
+			Assert.Contains("label txt_toast0: Alice has been poked.", strB);
+			Assert.Contains("label txt_toast1: Alice got your friend request.", strB);
+			Assert.Contains("label txt_ok_base: Your report has been sent.", strB);
+			Assert.Contains("hidden child_report(Clone)", strB);
+			Assert.Contains("[room] poke Alice", run.strServerOutput);
+			Assert.Contains("[room] friend request to Alice -> sent", run.strServerOutput);
+			Assert.Contains("[room] report Alice: rude words", run.strServerOutput);
+
+			strA = strA.Substring(strA.IndexOf("> tap btn_tab_request"));
+			Assert.Contains("label friend_item_name0_elm: Bob", strA);
+			Assert.Contains("label friend_item_online0_elm: ONLINE", strA);
+			Assert.Contains("hidden element_frienditem(Clone)0_elm", strA);
+			Assert.Contains("[login] friend request accepted -> ok", run.strServerOutput);
+		}
+	}
+
+	// One client with a friend and a requester the server holds: decline, then friend info on Main.
+	// Poke and add need the room server (CNetwork): from Main they offer the move.
+	[Fact]
+	public void FriendInfoOnMainMutesAndRemembersThePoke()
+	{
+		using (CGameRun run = new CGameRun("--friend", "Bob", "--request", "Carol"))
+		{
+			string strOut = run.Play(Actions("Alice", "call fn_friendlist", "tap btn_tab_request", "tap btn_request_cancel0_elm",
+				"tap btn_tab_friend", "tap btn_friend_info0_elm", "tap btn_mute", "tap btn_poke", "tap btn_no_base_no",
+				"tap btn_profile_close", "tap btn_friend_info0_elm", "tap btn_poke"));
+
+			Assert.Contains("label friend_item_online0_elm: OFFLINE", strOut);
+			Assert.Contains("label friend_item_name0_elm: Carol", strOut);
+			Assert.Contains("[login] friend request declined -> ok", run.strServerOutput);
+			Assert.Contains("label txt_toast0: Bob has been poked.", strOut);
+			Assert.Contains("label txt_no_base: This needs another server. Move now?", strOut);
+			Assert.DoesNotContain("exception:", strOut);
+			// Opened again, friend info shows Bob muted and the poke already given.
+			strOut = strOut.Substring(strOut.LastIndexOf("> tap btn_friend_info0_elm"));
+			Assert.Contains("label txt_btn_mute: UnMute", strOut);
+			Assert.Contains("not enabled: btn_poke", strOut);
+			string strAccount = File.ReadAllText(run.strDataPath + "account.xml");
+			Assert.Contains("<pokeuser", strAccount);
+			Assert.Contains("<muteuser", strAccount);
+		}
+	}
+
+	// The online flags come from the access list: friends and requests in it are online, the rest not.
+	[Fact]
+	public void FriendAccessMarksFriendsAndRequestsOnline()
+	{
+		CUser user = new CUser();
+		CUserInfo on = new CUserInfo(Guid.NewGuid()), off = new CUserInfo(Guid.NewGuid()), request = new CUserInfo(Guid.NewGuid());
+		off.m_bAccess = true;
+		user.pFriends.Add(on);
+		user.pFriends.Add(off);
+		user.pRequests.Add(request);
+		SCAccess a = new SCAccess(), b = new SCAccess();
+		a.userID = on.UserID;
+		b.userID = request.UserID;
+
+		user.UpdateNetFriendAccess(new List<SCAccess> { a, b });
+
+		Assert.True(on.m_bAccess);
+		Assert.False(off.m_bAccess);
+		Assert.True(request.m_bAccess);
+	}
+}
