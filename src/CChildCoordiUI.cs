@@ -207,7 +207,7 @@ public class CChildCoordiUI : CChildUI
 
     /// <summary>
     /// After equipping, puts on each item the trigger table links to this one, skipping none and
-    /// reverse triggers and any linked item that is missing or can't be used.
+    /// reverse triggers and any linked item that is missing or already worn.
     /// </summary>
     private void process_trigger(Item item)
     {
@@ -227,7 +227,8 @@ public class CChildCoordiUI : CChildUI
             Item redress = pDataControl.GetItem(listIT[x].trigger_event);
             if (redress == null) continue;
 
-            bool canRUse = pGameControl.EquipCheck(pUserControl.UserID, redress);
+            // Equipping a worn item again would take it off.
+            bool canRUse = !pGameControl.EquipCheck(pUserControl.UserID, redress);
             if (!canRUse) continue;
 
             e_layer res_layer = (e_layer)redress.classification;
@@ -566,12 +567,13 @@ public class CChildCoordiUI : CChildUI
 
     public void fn_coordi_dressroom(List<int> list)
     {
-        // Bulk equip is local only; in multiplayer it does nothing.
+        // Bulk equip is local only; in multiplayer it does nothing. An item already worn is left
+        // on: equipping it again would take it off.
         if (pGameControl.bMultiplay) { return; }
         for (int i = 0; i < list.Count; i++)
         {
             Item item = pDataControl.GetItem(list[i]);
-            if (item == null) continue;
+            if (item == null || pGameControl.EquipCheck(pUserControl.UserID, item)) continue;
             equip_item(item);
         }
     }

@@ -397,7 +397,8 @@ public class CChildStickerUI : CChildUI
     }
 
     /// <summary>
-    /// Entries whose index is not in the sticker table are skipped.
+    /// Entries whose index is not in the sticker table are skipped; a sticker already placed is
+    /// taken off first, so that one copy of it is placed at the loaded position.
     /// </summary>
     public void fn_coordi_dressroom(List<int_vector2> list)
     {
@@ -405,6 +406,7 @@ public class CChildStickerUI : CChildUI
         {
             if (Table.Sticker.ContainsKey(list[i].index))
             {
+                this.RemoveSticker(list[i].index);
                 this.AddSticker(Table.Sticker[list[i].index], list[i].pos);
             }
         }

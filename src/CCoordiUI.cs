@@ -271,6 +271,9 @@ public class CCoordiUI : CUI
             }
         }
         this.pSoundControl.strGameBGM = strKey;
+        // The account file keeps the choice as the option's strBgmSelect.
+        ((COptionControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_OPTION_CONTROL)).strBgmSelect = strKey;
+        CSingleton<CFileControl>.Instance.SaveAccount();
         this.pSoundControl.PlayBGM(strKey);
         this.SettingSound();
     }

@@ -7,12 +7,6 @@ public class EDragDropItem : UIDragDropItem
 {
 	public		int			StickerIndex;
 
-	/// <summary>
-	/// Static, so all items share the index from the most recent drop, and the trash trigger
-	/// removes by that value.
-	/// </summary>
-	private static int		InstanceID = 0;
-
 	protected override void OnPress( bool isPressed )
 	{
 		base.OnPress( isPressed );
@@ -57,7 +51,6 @@ public class EDragDropItem : UIDragDropItem
 	{
 		base.OnDropEndPos( _instanceid, pos );
 
-		InstanceID			= StickerIndex;
 		CSingletonMono<CChildStickerUI>.Instance.EndDropSticker( StickerIndex, StickerIndex, pos );
 	}
 
@@ -70,6 +63,6 @@ public class EDragDropItem : UIDragDropItem
 		if( other.name != "trash_group" )
 			return;
 
-		CSingletonMono<CChildStickerUI>.Instance.RemoveSticker( InstanceID );
+		CSingletonMono<CChildStickerUI>.Instance.RemoveSticker( StickerIndex );
 	}
 }

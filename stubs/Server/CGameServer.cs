@@ -505,6 +505,11 @@ class CGameServer
 			foreach (string[] row in t.rows)
 				if (t.Get(row, "have_item") == "1") (table == "icon" ? user.icons : user.stickers).Add(t.GetInt(row, "Num"));
 		}
+		// Items marked have_item and view_inventory are a new user's own (CDataControl.listInven).
+		CTable items = Table("item");
+		if (items != null)
+			foreach (string[] row in items.rows)
+				if (items.Get(row, "have_item") == "1" && items.Get(row, "view_inventory") == "1") user.items.Add(NewItem(items, row));
 		foreach (CUserData preset in m_presetFriends)
 		{
 			user.friends.Add(preset.info.userID);
