@@ -424,6 +424,9 @@ public class CMainUI : CUI
 
 	void fn_play( CDefine.EGAME mode )
 	{
+		// Clears the shared move-server handler, as fn_makeroom does, so the move into the room
+		// server does not run fn_play again from there.
+		CSingletonMono<CNetwork>.Instance.onResponseMoveServer = null;
 		this.pGameControl.SetGameMode( mode );
 		CSingletonMono<CNetwork>.Instance.setRoomAutoMatch( (byte)mode );
 	}

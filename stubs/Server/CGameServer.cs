@@ -370,7 +370,7 @@ class CGameServer
 		{
 			CSession s = m_net.Session(remote);
 			if (s.room != null) LeaveRoom(s);
-			m_net.Go(s, CServerNet.PORT_LOBBY, true);
+			m_net.Go(s, CServerNet.PORT_LOBBY);
 			return Log(remote, "room out");
 		};
 
@@ -446,7 +446,7 @@ class CGameServer
 		if (s.room != null) LeaveRoom(s);
 		room.users.Add(s.user.info);
 		s.room = room;
-		m_net.Go(s, CServerNet.PORT_ROOM, false);
+		m_net.Go(s, CServerNet.PORT_ROOM);
 	}
 
 	void LeaveRoom(CSession s)

@@ -90,16 +90,15 @@ class CServerNet
 		thread.Start();
 	}
 
-	// Tells the client to connect to another of the servers. join: it reports the move as a join
-	// (as after its own MoveToServer); else as a move the server made (the client entering a room).
-	public void Go(CSession session, int port, bool join)
+	// Tells the client to connect to another of the servers (asked for, or the client entering or
+	// leaving a room).
+	public void Go(CSession session, int port)
 	{
 		if (session.conn == null) return;
 		CMessage msg = new CMessage();
 		msg.WriteStart(CoreClientNet.pkGo, CPackOption.Basic);
 		Marshaler.Write(msg, ((IPEndPoint)session.conn.tcp.Client.LocalEndPoint).Address.ToString());
 		Marshaler.Write(msg, port);
-		Marshaler.Write(msg, join);
 		proxy.PacketSend(session.conn.remote, CPackOption.Basic, msg);
 		Console.WriteLine("[" + Name(session.conn.port) + "] move to " + Name(port));
 	}
@@ -175,6 +174,6 @@ class CServerNet
 		int server;
 		Marshaler.Read(msg, out server);
 		if (conn.session == null) return;
-		Go(conn.session, PortOf(server), true);
+		Go(conn.session, PortOf(server));
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UILabel with the game's own languageCode field (the text code that
 // CUI.EditLanguageText looks up): the text is kept, and printed once it has stayed the same for a
-// moment while shown, so that text typed out a letter at a time prints once.
+// moment while shown (text set while hidden, once the label is shown), so that text typed out a
+// letter at a time prints once.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -33,20 +34,31 @@ public class UILabel : UIWidget
 				return;
 
 			m_strText = value;
-			if (!m_bShown)
-			{
+			// Text set in a view is not a change; text set while hidden in the scene prints when
+			// the label is shown.
+			if (!gameObject.m_bInScene)
 				m_strPrinted = m_strText;
-				return;
-			}
-
-			if (s_setPending == null)
-			{
-				s_setPending = new HashSet<UILabel>();
-				EngineLoop.AddBusyCheck(() => s_setPending.Count > 0);
-			}
-			s_setPending.Add(this);
-			m_fChangedTime = Time.unscaledTime;
+			if (m_bShown)
+				Pending();
 		}
+	}
+
+	private void Pending()
+	{
+		if (s_setPending == null)
+		{
+			s_setPending = new HashSet<UILabel>();
+			EngineLoop.AddBusyCheck(() => s_setPending.Count > 0);
+		}
+		s_setPending.Add(this);
+		m_fChangedTime = Time.unscaledTime;
+	}
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		if (m_strText != m_strPrinted)
+			Pending();
 	}
 
 	void Update()

@@ -90,10 +90,12 @@ public class UIWidget : MonoBehaviour
 		if (bShown ? s_setShown.Contains(go) : s_setHidden.Contains(go))
 			return;
 
+		// An object printed with the other state in this group prints its change back.
+		bool bPrinted = (bShown ? s_setHidden : s_setShown).Remove(go);
 		bool bInactive = !go.activeSelf;
 		for (Transform t = go.transform.parent; t != null; t = t.parent)
 		{
-			if (s_setShown.Contains(t.gameObject) || (!bShown && s_setHidden.Contains(t.gameObject)))
+			if (!bPrinted && (s_setShown.Contains(t.gameObject) || (!bShown && s_setHidden.Contains(t.gameObject))))
 				return;
 			if (!t.gameObject.activeSelf)
 				bInactive = true;

@@ -30,7 +30,7 @@ namespace ZNet
 		public const PacketType pkHello = (PacketType)(-1);		// client: session id, empty for a new session
 		public const PacketType pkWelcome = (PacketType)(-2);	// server: session id
 		public const PacketType pkMove = (PacketType)(-3);		// client: number of the server it wants
-		public const PacketType pkGo = (PacketType)(-4);		// server: ip, port (0: no such server), join
+		public const PacketType pkGo = (PacketType)(-4);		// server: ip, port (0: no such server)
 
 		public Action<ConnectionInfo> server_join_handler;
 		public Action<ConnectionInfo> server_leave_handler;
@@ -41,9 +41,8 @@ namespace ZNet
 		public Action<ResultInfo> message_handler;
 
 		// Why a link was opened decides what its join fires: Connect the connect result and join,
-		// Move (the client asked, or pkGo said join) join with moved set, Moved (the server moved
-		// the client) leave with moved set, Recovery the recovery end.
-		enum Reason { Connect, Move, Moved, Recovery }
+		// Move (pkGo, asked for or not) join with moved set, Recovery the recovery end.
+		enum Reason { Connect, Move, Recovery }
 
 		class Link
 		{
@@ -116,7 +115,7 @@ namespace ZNet
 		// Connected, or on the way to another server (messages sent meanwhile wait for it).
 		public bool IsNetworkConnect()
 		{
-			return m_link != null && (m_link.joined || m_link.reason == Reason.Move || m_link.reason == Reason.Moved);
+			return m_link != null && (m_link.joined || m_link.reason == Reason.Move);
 		}
 
 		public void NetLoop()
@@ -226,16 +225,14 @@ namespace ZNet
 			{
 				string ip;
 				int port;
-				bool join;
 				Marshaler.Read(rm.msg, out ip);
 				Marshaler.Read(rm.msg, out port);
-				Marshaler.Read(rm.msg, out join);
 				if (port == 0)
 				{
 					if (move_fail_handler != null) move_fail_handler();
 					return;
 				}
-				Open(ip, port, join ? Reason.Move : Reason.Moved);
+				Open(ip, port, Reason.Move);
 			}
 			else if (m_stub != null)
 			{
@@ -247,7 +244,7 @@ namespace ZNet
 		{
 			ConnectionInfo info = new ConnectionInfo();
 			info.addr = link.addr;
-			info.moved = (link.reason == Reason.Move || link.reason == Reason.Moved);
+			info.moved = (link.reason == Reason.Move);
 
 			if (link.reason == Reason.Connect)
 			{
@@ -257,10 +254,6 @@ namespace ZNet
 			else if (link.reason == Reason.Move)
 			{
 				if (server_join_handler != null) server_join_handler(info);
-			}
-			else if (link.reason == Reason.Moved)
-			{
-				if (server_leave_handler != null) server_leave_handler(info);
 			}
 			else if (recovery_end_handler != null)
 			{
