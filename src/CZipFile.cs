@@ -57,6 +57,10 @@ public class CZipFile
                     {
                         for (int i = 0; i < files.Length; i++)
                         {
+                            //만들고 있는 ZIP파일은 제외
+                            if (files[i].Name == m_strZipFileName)
+                                continue;
+
                             if (PassExtensions != null && PassExtensions.Length > 0)
                             {
                                 bool bIsPass = true;
