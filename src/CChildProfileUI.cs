@@ -103,17 +103,16 @@ public class CChildProfileUI : CChildUI
 			m_CUI.EditUILabelText("profile_age_txt", string.Empty);
 		}
 
-		// Interest keys are zero-based (0..5) while the label names are one-based (1..6); a
-		// missing key clears its label.
-		for (byte i = 0; i < 6; i++)
+		// Interest keys 1..6 match the label names; a missing key clears its label.
+		for (byte i = 1; i < 7; i++)
 		{
 			if (!user.Insterests.ContainsKey(i))
 			{
-				m_CUI.EditUILabelText("profile_insterest" + (i + 1) + "_txt", string.Empty);
+				m_CUI.EditUILabelText("profile_insterest" + i + "_txt", string.Empty);
 			}
 			else
 			{
-				m_CUI.EditUILabelText("profile_insterest" + (i + 1) + "_txt", user.Insterests[i]);
+				m_CUI.EditUILabelText("profile_insterest" + i + "_txt", user.Insterests[i]);
 			}
 		}
 
@@ -360,9 +359,7 @@ public class CChildProfileUI : CChildUI
 		for (byte i = 1; i < 7; i++)
 		{
 			age = m_CUI.GetUILabelText("profile_insterest" + i + "_txt");
-			// Interest labels are one-based, so label i is stored under key i - 1 (label 1 under
-			// key 0).
-			user.SetInsterest((byte)(i - 1), age);
+			user.SetInsterest(i, age);
 		}
 
 		age = m_CUI.GetUILabelText("profile_about_txt");
@@ -377,7 +374,7 @@ public class CChildProfileUI : CChildUI
 		// 프로필 아이콘 변경
 		if (Table.Icon.ContainsKey(select_icon))
 		{
-			m_CUI.EditUISprite("profile_icon", Table.Icon[select_icon].sprite);
+			m_CUI.EditUISprite("profile_icon_main", Table.Icon[select_icon].sprite);
 		}
 
 		// All fields are written to the user before the request is made, so the local profile

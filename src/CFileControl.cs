@@ -428,11 +428,10 @@ public class CFileControl
                             //////////////////////////////
                             pChildList = pList[i].ChildNodes;
 
-                            byte btIndex = byte.MaxValue;
-                            string strInsterest = string.Empty;
-
                             for (int j = 0; j < pChildList.Count; j++)
                             {
+                                byte btIndex = byte.MaxValue;
+                                string strInsterest = string.Empty;
                                 pCollection = pChildList[j].Attributes;
                                 switch (pChildList[j].Name)
                                 {

@@ -584,7 +584,7 @@ public class CNetwork : MonoBehaviour
             userinfo.userID = userInfo.UserID;
             userinfo.userNick = userInfo.Nick;
             userinfo.userIcon = userInfo.IconIndex;
-            userinfo.userRank = userInfo.Rank;
+            userinfo.userRank = userInfo.RankPoint;
             userinfo.userAge = userInfo.Age;
             userinfo.userColor = userInfo.RoundColor;
             userinfo.userGender = userInfo.Gender;

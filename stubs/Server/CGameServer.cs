@@ -111,7 +111,8 @@ class CGameServer
 				user.info = sync;
 			}
 			proxy.response_user_update(remote, opt, ok ? OK : FAIL);
-			return Log(remote, "user update " + sync.userNick + " icon " + sync.userIcon + " age " + sync.userAge + " -> " + (ok ? "ok" : "fail"));
+			return Log(remote, "user update " + sync.userNick + " icon " + sync.userIcon + " color " + sync.userColor + " age " + sync.userAge + " gender " + sync.userGender
+				+ " about " + sync.userAbout + " interests " + string.Join("|", sync.userInst1, sync.userInst2, sync.userInst3, sync.userInst4, sync.userInst5, sync.userInst6) + " -> " + (ok ? "ok" : "fail"));
 		};
 
 		stub.request_friend_reqlist = (remote, opt, userid) =>

@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIInput: the typed value is kept; a change runs onChange, Submit (the enter
-// key) runs onSubmit.
+// Stand-in for NGUI's UIInput: the typed value is kept and shown in the input's label (its first
+// UILabel child, if any); a change runs onChange, Submit (the enter key) runs onSubmit.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,6 +22,9 @@ public class UIInput : MonoBehaviour
 				return;
 
 			m_strValue = value;
+			UILabel label = GetComponentInChildren<UILabel>(true);
+			if (label != null)
+				label.text = value;
 			EventDelegate.Execute(onChange);
 		}
 	}
