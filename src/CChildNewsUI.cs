@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class CChildNewsUI : CChildUI
 {
-    static readonly string path_uri = "http://cdn.studio.example/GalaxxyFashionAttack/";
+    static readonly string path_uri = System.Environment.GetEnvironmentVariable("GAME_NEWS_URI") ?? "http://cdn.studio.example/GalaxxyFashionAttack/";
 
     private CVisualControl pVisualControl;
 

@@ -21,7 +21,7 @@ public class CChildSupportUI : CChildUI
     /// </summary>
     public override bool Escape()
     {
-        m_CUI.RemovePopupUI("child_option(Clone)", true);
+        m_CUI.RemovePopupUI("child_support(Clone)", true);
         return true;
     }
 
