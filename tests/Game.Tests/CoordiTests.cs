@@ -15,7 +15,7 @@ public class CoordiTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string[] arrCoordi = { "call fn_coordi",
+			string[] arrCoordi = { "tap btn_coordi",
 				"tap btn_section_next", "tap element_coordiitem(Clone)1_elm",
 				"tap btn_popup_menu", "tap btn_quick_10", "tap element_coordiitem(Clone)0_elm",
 				"tap btn_popup_menu", "tap btn_quick_4", "tap element_coordiitem(Clone)0_elm",
@@ -27,7 +27,7 @@ public class CoordiTests
 				"tap btn_mode_prev", "tap btn_popup_menu", "tap btn_quick_4", "tap element_coordiitem(Clone)0_elm",
 				"tap btn_load", "tap btn_save", "tap btn_sound_next", "key escape", "key escape" };
 			string strOut = run.Play(s_arrNewUser.Concat(arrCoordi).ToArray());
-			strOut = strOut.Substring(strOut.IndexOf("> call fn_coordi"));
+			strOut = strOut.Substring(strOut.IndexOf("> tap btn_coordi"));
 
 			Assert.Contains("label coordi_item_text1_elm: Tan Skin", strOut);
 			Assert.Contains("sprite layer_skin_body: item_102_1", strOut);
@@ -63,9 +63,9 @@ public class CoordiTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play(s_arrNewUser.Concat(new string[] { "call fn_collection", "tap btn_part_4",
+			string strOut = run.Play(s_arrNewUser.Concat(new string[] { "tap btn_collection", "tap btn_part_4",
 				"tap element_collect(Clone)1_elm", "tap btn_all_item", "tap btn_no_base_ok", "tap btn_buy_cancel",
-				"tap btn_collection_close", "call fn_coordi", "tap btn_popup_menu", "tap btn_quick_6",
+				"tap btn_collection_close", "tap btn_coordi", "tap btn_popup_menu", "tap btn_quick_6",
 				"tap element_coordiitem(Clone)1_elm" }).ToArray());
 
 			string strEquip = strOut.Substring(strOut.LastIndexOf("> tap element_coordiitem(Clone)1_elm"));
