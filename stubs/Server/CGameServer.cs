@@ -111,7 +111,8 @@ class CGameServer
 				user.info = sync;
 			}
 			proxy.response_user_update(remote, opt, ok ? OK : FAIL);
-			return Log(remote, "user update " + sync.userNick + " icon " + sync.userIcon + " age " + sync.userAge + " -> " + (ok ? "ok" : "fail"));
+			return Log(remote, "user update " + sync.userNick + " icon " + sync.userIcon + " color " + sync.userColor + " age " + sync.userAge + " gender " + sync.userGender
+				+ " about " + sync.userAbout + " interests " + string.Join("|", sync.userInst1, sync.userInst2, sync.userInst3, sync.userInst4, sync.userInst5, sync.userInst6) + " -> " + (ok ? "ok" : "fail"));
 		};
 
 		stub.request_friend_reqlist = (remote, opt, userid) =>
@@ -370,7 +371,7 @@ class CGameServer
 		{
 			CSession s = m_net.Session(remote);
 			if (s.room != null) LeaveRoom(s);
-			m_net.Go(s, CServerNet.PORT_LOBBY, true);
+			m_net.Go(s, CServerNet.PORT_LOBBY);
 			return Log(remote, "room out");
 		};
 
@@ -446,7 +447,7 @@ class CGameServer
 		if (s.room != null) LeaveRoom(s);
 		room.users.Add(s.user.info);
 		s.room = room;
-		m_net.Go(s, CServerNet.PORT_ROOM, false);
+		m_net.Go(s, CServerNet.PORT_ROOM);
 	}
 
 	void LeaveRoom(CSession s)
@@ -505,6 +506,11 @@ class CGameServer
 			foreach (string[] row in t.rows)
 				if (t.Get(row, "have_item") == "1") (table == "icon" ? user.icons : user.stickers).Add(t.GetInt(row, "Num"));
 		}
+		// Items marked have_item and view_inventory are a new user's own (CDataControl.listInven).
+		CTable items = Table("item");
+		if (items != null)
+			foreach (string[] row in items.rows)
+				if (items.Get(row, "have_item") == "1" && items.Get(row, "view_inventory") == "1") user.items.Add(NewItem(items, row));
 		foreach (CUserData preset in m_presetFriends)
 		{
 			user.friends.Add(preset.info.userID);
