@@ -139,6 +139,7 @@ public class CDataControl : CControl
         GestureSetting();
         OverlapSetting();
         ScratchSetting();
+        StyleSetting();
 
         m_isLoad = true;
 
@@ -148,9 +149,8 @@ public class CDataControl : CControl
 
     public int                                      MakeQuest()
     {
-        // This returns a position in the normal pool, not a quest key. It only gives a valid
-        // position when the pool is non-empty.
-        return CRand.GetRandom(0, m_listQuestNormal.Count);
+        // A quest key drawn from the normal pool, which must be non-empty.
+        return m_listQuestNormal[CRand.GetRandom(0, m_listQuestNormal.Count)];
     }
 
     public Quest                                    GetQuest(int index)

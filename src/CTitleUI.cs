@@ -448,7 +448,7 @@ public class CTitleUI : CUI
         {
 			//28번과 29번 퀘스트 지급
 			pUserControl.UpdateQuest(28);
-			pUserControl.UpdateQuest(29);
+			pUserControl.AddQuest(29);
 
 			list = pUserControl.GetQuestList();
 		}
