@@ -21,8 +21,9 @@ public class CChildToastUI : CChildUI
 
     public override bool Escape()
     {
-        m_CUI.RemovePopupUI("child_toast(Clone)", true);
-        return true;
+        // The toast panel stays for the scene's later notices (saved style, chat): Escape goes on
+        // to the scene.
+        return false;
     }
 
     private void OnDestroy()

@@ -9,7 +9,8 @@ public class CoordiTests
 		"tap btn_no_base_ok", "call fn_login" };
 
 	// Items, skin set, overlap, stickers placed, dragged and thrown away, the style saved and loaded
-	// back (an item still worn stays on, the thrown sticker returns), music kept, Escape to Main.
+	// back (an item still worn stays on, the thrown sticker returns), music kept, Escape to Main
+	// at once (the toast panel does not take it).
 	[Fact]
 	public void DressRoomEquipsPlacesStickersAndSavesAndLoadsTheStyle()
 	{
@@ -25,7 +26,7 @@ public class CoordiTests
 				"tap btn_save",
 				"call UpdateItemDrag True", "call RemoveSticker 101", "call UpdateItemDrag False",
 				"tap btn_mode_prev", "tap btn_popup_menu", "tap btn_quick_4", "tap element_coordiitem(Clone)0_elm",
-				"tap btn_load", "tap btn_save", "tap btn_sound_next", "key escape", "key escape" };
+				"tap btn_load", "tap btn_save", "tap btn_sound_next", "key escape" };
 			string strOut = run.Play(s_arrNewUser.Concat(arrCoordi).ToArray());
 			strOut = strOut.Substring(strOut.IndexOf("> tap btn_coordi"));
 
