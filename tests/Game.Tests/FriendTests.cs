@@ -20,39 +20,46 @@ public class FriendTests
 		return list.ToArray();
 	}
 
-	// Two clients: Bob joins Alice's room, pokes her, asks to be friends and reports her from the
-	// player list's friend info; Alice, back on Main, sees his request with ONLINE and accepts it.
+	// Two clients in a room: Alice mutes Bob from the player list; Bob pokes and reports her from
+	// friend info and asks to be friends from the player list, then chats; back on Main, Alice sees
+	// his request with ONLINE and accepts it.
 	[Fact]
 	public void RoomPlayerAsksToBeFriendsAndIsAcceptedFromMain()
 	{
 		using (CGameRun run = new CGameRun())
 		{
 			string strPathA = run.strDataPath;
-			Task<string> pA = Task.Run(() => run.Play(Actions("Alice", "call fn_select_mode", "tap btn_mode1", "wait 20",
-				"call fn_main", "call fn_friendlist", "tap btn_tab_request", "tap btn_request_ok0_elm")));
+			Task<string> pA = Task.Run(() => run.Play(Actions("Alice", "tap btn_play", "tap btn_mode1", "wait 10", "tap btn_players",
+				"tap player_btn_cut2", "tap btn_players", "wait 20", "key escape", "tap btn_friendlist", "tap btn_tab_request",
+				"tap btn_request_ok0_elm")));
 			while (!run.strServerOutput.Contains("[room] join Alice") && !pA.IsCompleted)
 				Thread.Sleep(100);
 
 			run.strDataPath = Path.Combine(Path.GetTempPath(), "game_" + Guid.NewGuid().ToString("N")) + "/";
-			string strB = run.Play(Actions("Bob", "call fn_select_mode", "tap btn_mode1", "wait 2", "call fn_players",
-				"tap player_info_group1", "tap btn_poke", "tap btn_add", "tap btn_report", "type input_report Rude words",
-				"tap btn_ok_base_ok", "wait 25"));
+			string strB = run.Play(Actions("Bob", "tap btn_play", "tap btn_mode1", "wait 2", "tap btn_players",
+				"tap player_info_group1", "tap btn_poke", "tap btn_report", "type input_report Rude words", "tap btn_ok_base_ok",
+				"tap player_btn_add1", "wait 12", "type input_chat hello", "wait 20"));
 			string strA = pA.Result;
 			Directory.Delete(strPathA, true);
 
 			Assert.Contains("label txt_toast0: Alice has been poked.", strB);
-			Assert.Contains("label txt_toast1: Alice got your friend request.", strB);
 			Assert.Contains("label txt_ok_base: Your report has been sent.", strB);
 			Assert.Contains("hidden child_report(Clone)", strB);
+			Assert.Contains("label txt_toast1: Alice got your friend request.", strB);
 			Assert.Contains("[room] poke Alice", run.strServerOutput);
-			Assert.Contains("[room] friend request to Alice -> sent", run.strServerOutput);
 			Assert.Contains("[room] report Alice: rude words", run.strServerOutput);
+			Assert.Contains("[room] friend request to Alice -> sent", run.strServerOutput);
+			Assert.Contains("[room] chat Bob: hello", run.strServerOutput);
 
+			Assert.Contains("label txt_toast0: Bob poked you!", strA);
+			Assert.Contains("label txt_toast1: Bob wants to be your friend.", strA);
+			Assert.DoesNotContain(": hello", strA);
 			strA = strA.Substring(strA.IndexOf("> tap btn_tab_request"));
 			Assert.Contains("label friend_item_name0_elm: Bob", strA);
 			Assert.Contains("label friend_item_online0_elm: ONLINE", strA);
-			Assert.Contains("hidden element_frienditem(Clone)0_elm", strA);
+			Assert.Contains("label txt_btn_friendcount: 1", strA);
 			Assert.Contains("[login] friend request accepted -> ok", run.strServerOutput);
+			Assert.DoesNotContain("exception:", strA + strB);
 		}
 	}
 
@@ -63,7 +70,7 @@ public class FriendTests
 	{
 		using (CGameRun run = new CGameRun("--friend", "Bob", "--request", "Carol"))
 		{
-			string strOut = run.Play(Actions("Alice", "call fn_friendlist", "tap btn_tab_request", "tap btn_request_cancel0_elm",
+			string strOut = run.Play(Actions("Alice", "tap btn_friendlist", "tap btn_tab_request", "tap btn_request_cancel0_elm",
 				"tap btn_tab_friend", "tap btn_friend_info0_elm", "tap btn_mute", "tap btn_poke", "tap btn_no_base_no",
 				"tap btn_profile_close", "tap btn_friend_info0_elm", "tap btn_poke"));
 
