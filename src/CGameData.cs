@@ -214,6 +214,8 @@ public class CGameData
     public void SetMultiplay(bool multiplay)
     {
         m_bMultiplay = multiplay;
+        // Single play has no network room, so a room left from an online game is dropped.
+        if (!multiplay) m_pNetRoomInfo = null;
     }
     public void SetGameMode(CDefine.EGAME mode)
     {

@@ -798,7 +798,7 @@ public class CLobbyUI : CUI
         List<Guid> listkey = pGameControl.UserKeyList(!pGameControl.bMultiplay);
         for (int i = 0; i < listkey.Count; ++i)
         {
-            Dictionary<Guid, byte> dicbak = pGameControl.GetScore(listkey[i], false);
+            Dictionary<Guid, byte> dicbak = new Dictionary<Guid, byte>(pGameControl.GetScore(listkey[i], false));
 
             pGameControl.ResetScore(listkey[i]);
 
