@@ -58,11 +58,18 @@ public class CGameRun : IDisposable
 	// Starts the game, plays the actions and closes it.
 	public string Play(params string[] actions)
 	{
-		string strActions = strDataPath + "actions.txt";
-		Directory.CreateDirectory(strDataPath);
+		return PlayAs(string.Empty, actions);
+	}
+
+	// The same for another player on the same server: its own user data folder, strDataPath + strPlayer.
+	public string PlayAs(string strPlayer, params string[] actions)
+	{
+		string strPath = strDataPath + strPlayer;
+		string strActions = Path.Combine(strPath, "actions.txt");
+		Directory.CreateDirectory(strPath);
 		File.WriteAllLines(strActions, actions);
 
-		Process pHost = Start(Path.Combine(s_strTop, "host/bin", s_strConfig, "net10.0/Host.dll"), "\"" + strActions + "\"");
+		Process pHost = Start(Path.Combine(s_strTop, "host/bin", s_strConfig, "net10.0/Host.dll"), "\"" + strActions + "\"", strPath);
 		StringBuilder sbError = new StringBuilder();
 		pHost.ErrorDataReceived += (sender, e) => { lock (sbError) { sbError.AppendLine(e.Data); } };
 		pHost.BeginErrorReadLine();
@@ -78,7 +85,7 @@ public class CGameRun : IDisposable
 			Directory.Delete(strDataPath, true);
 	}
 
-	private Process Start(string strDll, string strArgs)
+	private Process Start(string strDll, string strArgs, string strPath = null)
 	{
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + strDll + "\" " + strArgs);
 		info.RedirectStandardOutput = true;
@@ -88,7 +95,7 @@ public class CGameRun : IDisposable
 		info.Environment["GAME_SERVER_ADDRESS"] = "127.0.0.1";
 		info.Environment["GAME_CDN_URI"] = "http://127.0.0.1:28080/assetbundle/gfa_a187/";
 		info.Environment["GAME_NEWS_URI"] = "http://127.0.0.1:28080/news/";
-		info.Environment["GAME_DATA_PATH"] = strDataPath;
+		info.Environment["GAME_DATA_PATH"] = strPath ?? strDataPath;
 		info.Environment["GAME_TABLE_DIR"] = Path.Combine(s_strTop, "src/Resources/streaming");
 		return Process.Start(info);
 	}
