@@ -67,7 +67,7 @@ public class PlayTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play(ToRoom("Alice", "key escape", "key escape", "call fn_single"));
+			string strOut = run.Play(ToRoom("Alice", "key escape", "call fn_single"));
 
 			Assert.Contains("[room] Alice left room", run.strServerOutput);
 			string strSingle = strOut.Substring(strOut.IndexOf("call fn_single"));
@@ -86,7 +86,7 @@ public class PlayTests
 		{
 			string strOut = run.Play("tap btn_ok_base_ok", "call fn_login_type GUEST", "type input_nick Solo", "tap btn_no_base_ok",
 				"call fn_login", "tap t_group_comment", "tap t_white", "tap t_group_comment", "tap t_group_comment", "tap t_white",
-				"tap t_white", "tap t_group_comment", "key escape", "key escape", "tap t_white", "tap t_white",
+				"tap t_white", "tap t_group_comment", "key escape", "tap t_white", "tap t_white",
 				"tap t_group_comment", "wait 2", "tap t_white", "wait 2", "tap t_white", "tap t_white", "wait 15");
 
 			string strLobby = strOut.Substring(strOut.IndexOf("scene: Lobby"));
