@@ -506,6 +506,8 @@ class CGameServer
 			foreach (string[] row in t.rows)
 				if (t.Get(row, "have_item") == "1") (table == "icon" ? user.icons : user.stickers).Add(t.GetInt(row, "Num"));
 		}
+		// The first icon of a new user's own is the one shown (an icon the icon table lacks shows none).
+		if (user.icons.Count > 0) user.info.userIcon = user.icons[0];
 		// Items marked have_item and view_inventory are a new user's own (CDataControl.listInven).
 		CTable items = Table("item");
 		if (items != null)
