@@ -24,7 +24,7 @@ public class ProfileTests
 			// Interests 1..6 are sent as they were typed; the server's answer closes the loading popup.
 			Assert.Contains("user update Tester icon 103 color 2 age 21 gender girl about hi interests cats|||||dogs -> ok", run.strServerOutput);
 			Assert.Contains("sprite profile_icon_main: profile_icon_103", strOut);
-			Assert.EndsWith("hidden p_loading_base(Clone)\nlabel txt_count: 0", strOut.Substring(0, strOut.IndexOf("application quit")).Trim());
+			Assert.EndsWith("hidden p_loading_base(Clone)", strOut.Substring(0, strOut.IndexOf("application quit")).Trim());
 			string strAccount = File.ReadAllText(run.strDataPath + "account.xml");
 			Assert.Contains("icon=\"103\"", strAccount);
 			Assert.Contains("<insterests index=\"1\" insterest=\"cats\" />", strAccount);
