@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -70,14 +71,18 @@ public class QuestTests
 	}
 
 	// A returning user with no quest gets a quest number from the normal pool (never a special
-	// quest, never a position in the pool); style quests find the items of their style.
+	// quest, never a position in the pool); style quests find the items of their style. The tables
+	// and the client (whose load count LoadTableData adds to) are put back for a host run in-process.
 	[Fact]
 	public void QuestPoolAndItemStylesComeFromTheTables()
 	{
 		Dictionary<int, Quest> dicQuest = new Dictionary<int, Quest>(Table.Quest);
 		Dictionary<int, ItemStyle> dicStyle = new Dictionary<int, ItemStyle>(Table.ItemStyle);
+		FieldInfo pClient = typeof(CSingleton<CClient>).GetField("m_pInstance", BindingFlags.NonPublic | BindingFlags.Static);
+		object pBefore = pClient.GetValue(null);
 		try
 		{
+			pClient.SetValue(null, null);
 			Table.Quest.Clear();
 			Table.ItemStyle.Clear();
 			Table.Quest.Add(7, new Quest { Num = 7, questgroup = 1 });
@@ -93,6 +98,7 @@ public class QuestTests
 		}
 		finally
 		{
+			pClient.SetValue(null, pBefore);
 			Table.Quest.Clear();
 			Table.ItemStyle.Clear();
 			foreach (KeyValuePair<int, Quest> pair in dicQuest) Table.Quest.Add(pair.Key, pair.Value);
