@@ -13,7 +13,7 @@ public class CLobbyUI : CUI
 {
     static readonly int idle_lobby_time = 10;
     static DateTime  room_time = DateTime.Now;
-    static int m_iVisualTime = 6;
+    int m_iVisualTime = 6;
     static List<Guid> m_listTutorial = new List<Guid>();
     
     struct chat_element
@@ -512,8 +512,8 @@ public class CLobbyUI : CUI
     {
         int int_visual_time = Mathf.FloorToInt(m_fTimeLeft);
 
-        // m_iVisualTime is static and is never reset in this class, so it starts at 6 and only
-        // decreases. Each whole second shown triggers the tween and the blip once.
+        // m_iVisualTime starts at 6 in each lobby and only decreases. Each whole second shown
+        // triggers the tween and the blip once.
         if (m_iVisualTime > int_visual_time)
         {
             m_iVisualTime = int_visual_time;

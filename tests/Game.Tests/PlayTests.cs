@@ -62,18 +62,23 @@ public class PlayTests
 		}
 	}
 
+	// Escape during a countdown; single play then shows no room, and the next room counts down afresh.
 	[Fact]
-	public void EscapeLeavesTheRoomAndSinglePlayHasNoRoom()
+	public void EscapeLeavesTheRoomAndLaterPlayStartsAfresh()
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play(ToRoom("Alice", "key escape", "call fn_single"));
+			string strOut = run.Play(ToRoom("Alice", "tap btn_start", "wait 6", "key escape", "call fn_single", "key escape",
+				"call fn_select_mode", "tap btn_mode1", "tap btn_start", "wait 15"));
 
 			Assert.Contains("[room] Alice left room", run.strServerOutput);
-			string strSingle = strOut.Substring(strOut.IndexOf("call fn_single"));
+			int iSingle = strOut.IndexOf("call fn_single");
+			string strSingle = strOut.Substring(iSingle, strOut.IndexOf("key escape", iSingle) - iSingle);
 			Assert.Contains("scene: Lobby", strSingle);
-			// The online room is not shown in single play.
 			Assert.DoesNotContain("label player_count", strSingle);
+			string strAgain = strOut.Substring(strOut.LastIndexOf("tap btn_mode1"));
+			Assert.Contains("label txt_timer_counter: 5", strAgain);
+			Assert.Contains("scene: Game", strAgain);
 			Assert.DoesNotContain("exception:", strOut);
 		}
 	}
