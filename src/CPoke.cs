@@ -16,11 +16,12 @@ public class CPoke
     }
     /// <summary>
     /// Clears the list and returns true only if today is later than the given date. The same day or
-    /// an earlier date leaves the list untouched.
+    /// an earlier date leaves the list untouched and keeps the given date (the account file's).
     /// </summary>
     public bool ResetPoke(int poke)
     {
         int _date = int.Parse(DateTime.Now.ToString("yyMMdd"));
+        m_iPokeDate = poke;
         if (_date <= poke) return false;
 
         m_listPoke.Clear();

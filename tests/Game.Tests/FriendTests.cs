@@ -71,8 +71,7 @@ public class FriendTests
 		using (CGameRun run = new CGameRun("--friend", "Bob", "--request", "Carol"))
 		{
 			string strOut = run.Play(Actions("Alice", "tap btn_friendlist", "tap btn_tab_request", "tap btn_request_cancel0_elm",
-				"tap btn_tab_friend", "tap btn_friend_info0_elm", "tap btn_mute", "tap btn_poke", "tap btn_no_base_no",
-				"tap btn_profile_close", "tap btn_friend_info0_elm", "tap btn_poke"));
+				"tap btn_tab_friend", "tap btn_friend_info0_elm", "tap btn_mute", "tap btn_poke", "tap btn_no_base_no"));
 
 			Assert.Contains("label friend_item_online0_elm: OFFLINE", strOut);
 			Assert.Contains("label friend_item_name0_elm: Carol", strOut);
@@ -80,13 +79,15 @@ public class FriendTests
 			Assert.Contains("label txt_toast0: Bob has been poked.", strOut);
 			Assert.Contains("label txt_no_base: This needs another server. Move now?", strOut);
 			Assert.DoesNotContain("exception:", strOut);
-			// Opened again, friend info shows Bob muted and the poke already given.
-			strOut = strOut.Substring(strOut.LastIndexOf("> tap btn_friend_info0_elm"));
 			Assert.Contains("label txt_btn_mute: UnMute", strOut);
-			Assert.Contains("not enabled: btn_poke", strOut);
 			string strAccount = File.ReadAllText(run.strDataPath + "account.xml");
 			Assert.Contains("<pokeuser", strAccount);
 			Assert.Contains("<muteuser", strAccount);
+
+			// Started again the same day, friend info shows Bob muted and the poke already given.
+			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "tap btn_friendlist", "tap btn_friend_info0_elm", "tap btn_poke");
+			Assert.Contains("label txt_btn_mute: UnMute", strOut);
+			Assert.Contains("not enabled: btn_poke", strOut);
 		}
 	}
 
