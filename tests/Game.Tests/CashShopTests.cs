@@ -15,7 +15,7 @@ public class CashShopTests
 		using (CGameRun run = new CGameRun())
 		{
 			string strOut = run.Play("tap btn_ok_base_ok", "call fn_login_type GUEST", "type input_nick Buyer", "tap btn_no_base_ok",
-				"call fn_login", "tap btn_cashshop", "tap element_cashitem(Clone)0_elm", "tap btn_ok_base_ok", "tap btn_cashshop_close");
+				"call fn_login", "call fn_cashshop", "tap element_cashitem(Clone)0_elm", "tap btn_ok_base_ok", "tap btn_cashshop_close");
 
 			Assert.Contains("label txt_cash_name1_elm: 30 Tickets", strOut);
 			Assert.Contains("label txt_cash_price1_elm: 3 USD", strOut);
@@ -27,7 +27,7 @@ public class CashShopTests
 			Assert.Contains("ticket=\"3\"", File.ReadAllText(run.strDataPath + "account.xml"));
 
 			UnityPurchasing.PayNext();
-			strOut = PlayHere(run, "call fn_login_type GUEST", "call fn_login", "tap btn_cashshop", "tap element_cashitem(Clone)1_elm");
+			strOut = PlayHere(run, "call fn_login_type GUEST", "call fn_login", "call fn_cashshop", "tap element_cashitem(Clone)1_elm");
 
 			Assert.Contains("store: purchase gfa_ticket_30 paid", strOut);
 			Assert.Contains("cash process 2 -> ok", run.strServerOutput);

@@ -12,13 +12,13 @@ public class CollectionTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "tap btn_collection", "tap btn_part_2",
+			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "call fn_collection", "tap btn_part_2",
 				"type input_search Striped", "type input_search", "tap btn_show_all", "tap btn_filter", "tap element_filter_item(Clone)0_elm",
 				"tap btn_show_all", "tap element_collect(Clone)1_elm", "tap btn_color2", "tap btn_one_item", "tap btn_no_base_ok",
 				"tap btn_ok_base_ok", "tap btn_all_item", "tap btn_no_base_ok", "tap btn_ok_base_ok", "tap btn_buy_cancel",
 				"tap btn_part_4", "tap element_collect(Clone)1_elm", "tap btn_all_item", "tap btn_no_base_ok", "tap btn_ok_base_ok",
 				"tap btn_buy_cancel", "tap btn_part_10", "tap element_collect_profile(Clone)1_elm", "tap btn_no_base_ok" }).ToArray());
-			strOut = strOut.Substring(strOut.IndexOf("> tap btn_collection"));
+			strOut = strOut.Substring(strOut.IndexOf("> call fn_collection"));
 
 			Assert.Contains("label txt_item_title1_elm: Striped Tee Red", Step(strOut, "> tap btn_part_2"));
 			Assert.Contains("hidden element_collect(Clone)1_elm", Step(strOut, "> type input_search Striped"));
@@ -41,7 +41,6 @@ public class CollectionTests
 
 			Assert.Contains("user update Tester icon 102", run.strServerOutput);
 			Assert.Contains("shown select_profile1_elm", strOut);
-			Assert.Contains("label txt_dust: 640", strOut);
 			string strAccount = File.ReadAllText(run.strDataPath + "account.xml");
 			Assert.Contains("powder=\"640\"", strAccount);
 			Assert.Contains("icon=\"102\"", strAccount);

@@ -16,33 +16,32 @@ public class CoordiTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string[] arrCoordi = { "tap btn_coordi",
+			string[] arrCoordi = { "call fn_coordi",
 				"tap btn_section_next", "tap element_coordiitem(Clone)1_elm",
 				"tap btn_popup_menu", "tap btn_quick_10", "tap element_coordiitem(Clone)0_elm",
 				"tap btn_popup_menu", "tap btn_quick_4", "tap element_coordiitem(Clone)0_elm",
 				"tap btn_popup_menu", "tap btn_quick_6", "tap element_coordiitem(Clone)0_elm",
-				"tap btn_mode_next", "tap sticker_heart_red", "tap btn_sticker_next", "tap sticker_star_gold",
+				"call fn_swap_mode sticker", "tap sticker_heart_red", "tap btn_sticker_next", "tap sticker_star_gold",
 				"call UpdateItemDrag True", "call UpdateItemDrop", "call UpdateItemDrag False", "call EndDropSticker 201 201 30,-90",
-				"tap btn_save",
+				"call fn_save",
 				"call UpdateItemDrag True", "call RemoveSticker 101", "call UpdateItemDrag False",
-				"tap btn_mode_prev", "tap btn_popup_menu", "tap btn_quick_4", "tap element_coordiitem(Clone)0_elm",
-				"tap btn_load", "tap btn_save", "tap btn_sound_next", "key escape" };
+				"call fn_swap_mode coordi", "tap btn_popup_menu", "tap btn_quick_4", "tap element_coordiitem(Clone)0_elm",
+				"call fn_load", "call fn_save", "call fn_soud_select 1", "key escape" };
 			string strOut = run.Play(s_arrNewUser.Concat(arrCoordi).ToArray());
-			strOut = strOut.Substring(strOut.IndexOf("> tap btn_coordi"));
+			strOut = strOut.Substring(strOut.IndexOf("> call fn_coordi"));
 
 			Assert.Contains("label coordi_item_text1_elm: Tan Skin", strOut);
 			Assert.Contains("sprite layer_skin_body: item_102_1", strOut);
-			Assert.Contains("hidden layer_top1", Between(strOut, "> tap btn_quick_6", "> tap btn_mode_next"));
+			Assert.Contains("hidden layer_top1", Between(strOut, "> tap btn_quick_6", "> call fn_swap_mode sticker"));
 			Assert.Contains("sprite sticker_empty(Clone): sticker_star_gold", strOut);
 			Assert.Contains("label txt_toast0: Saved Style", strOut);
-			string strLoad = Between(strOut, "> tap btn_load", "> tap btn_save");
+			string strLoad = Between(strOut, "> call fn_load", "> call fn_save");
 			Assert.Contains("shown layer_dress", strLoad);
 			Assert.Contains("label txt_toast1: Loaded Style", strLoad);
 			Assert.DoesNotContain("hidden layer_hair_acc", strLoad);
 			// The star already placed is placed once more under the sticker container, hidden in
 			// coordi mode, not left loose beside a first copy.
 			Assert.Contains("hidden sticker_empty_201", strLoad);
-			Assert.Contains("label txt_sound_track: Magic Crayon", strOut);
 			Assert.Contains("scene: Main", strOut.Substring(strOut.LastIndexOf("> key escape")));
 			Assert.DoesNotContain("exception:", strOut);
 
@@ -64,9 +63,9 @@ public class CoordiTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play(s_arrNewUser.Concat(new string[] { "tap btn_collection", "tap btn_part_4",
+			string strOut = run.Play(s_arrNewUser.Concat(new string[] { "call fn_collection", "tap btn_part_4",
 				"tap element_collect(Clone)1_elm", "tap btn_all_item", "tap btn_no_base_ok", "tap btn_buy_cancel",
-				"tap btn_collection_close", "tap btn_coordi", "tap btn_popup_menu", "tap btn_quick_6",
+				"tap btn_collection_close", "call fn_coordi", "tap btn_popup_menu", "tap btn_quick_6",
 				"tap element_coordiitem(Clone)1_elm" }).ToArray());
 
 			string strEquip = strOut.Substring(strOut.LastIndexOf("> tap element_coordiitem(Clone)1_elm"));

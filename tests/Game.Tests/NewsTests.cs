@@ -9,8 +9,8 @@ public class NewsTests
 	{
 		using (CGameRun run = new CGameRun("--news", "2"))
 		{
-			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "tap btn_notice", "tap btn_news3", "tap btn_news2",
-				"tap btn_close_info", "tap btn_close_news", "tap btn_help", "tap tutorial_bg", "tap tutorial_bg", "tap tutorial_bg",
+			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "call fn_news", "tap btn_news3", "tap btn_news2",
+				"tap btn_close_info", "tap btn_close_news", "call fn_help_open", "tap tutorial_bg", "tap tutorial_bg", "tap tutorial_bg",
 				"tap tutorial_bg" }).ToArray());
 
 			Assert.Contains("texture bg_news2", strOut);

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 10: options (sound, effects, volumes, language) kept in the account file, and the support message.
+// Issue 10: options (sound, effects, volumes, the language list) kept in the account file, and the support message.
 public class OptionsTests
 {
 	[Fact]
@@ -11,8 +11,10 @@ public class OptionsTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "tap btn_option", "tap btn_bgm_off", "tap btn_fx_off",
-				"slide bgm_volume_slider 0.25", "slide fx_volume_slider 0.75", "tap btn_language", "tap btn_language1",
+			// Choosing a language is left out: it refreshes the scene's own labels (CUI.EditLanguageText), and
+			// scenes are not written. Closing saves.
+			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "call fn_option", "tap btn_bgm_off", "tap btn_fx_off",
+				"slide bgm_volume_slider 0.25", "slide fx_volume_slider 0.75", "tap btn_close_option", "call fn_option", "tap btn_language",
 				"tap btn_open_support", "tap question_type2", "tap btn_submit_support", "type group_question The shop is closed",
 				"tap btn_submit_support", "tap btn_ok_base_ok", "tap btn_open_support", "key escape", "key escape" }).ToArray());
 
@@ -27,7 +29,7 @@ public class OptionsTests
 			Assert.DoesNotContain("exception:", strOut);
 
 			// The next start loads them: music is off already.
-			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "tap btn_option", "tap btn_bgm_off", "tap btn_bgm_on");
+			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "call fn_option", "tap btn_bgm_off", "tap btn_bgm_on");
 			Assert.Contains("not enabled: btn_bgm_off", strOut);
 			Assert.DoesNotContain("not enabled: btn_bgm_on", strOut);
 		}

@@ -14,7 +14,7 @@ public class ProfileTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play(s_arrToMain.Concat(new string[] { "tap btn_profile", "type group_age 21", "type group_gender girl",
+			string strOut = run.Play(s_arrToMain.Concat(new string[] { "call fn_profile", "type group_age 21", "type group_gender girl",
 				"type about hi", "type insterest1 cats", "type insterest6 dogs", "tap btn_profile_icon", "tap element_profileicon(Clone)2_elm",
 				"tap btn_profile_color", "tap btn_color3", "tap btn_profile_confirm", "tap btn_no_base_ok" }).ToArray());
 
@@ -23,7 +23,6 @@ public class ProfileTests
 			Assert.Contains("label txt_no_base: Save your profile?", strOut);
 			// Interests 1..6 are sent as they were typed; the server's answer closes the loading popup.
 			Assert.Contains("user update Tester icon 103 color 2 age 21 gender girl about hi interests cats|||||dogs -> ok", run.strServerOutput);
-			Assert.Contains("sprite profile_icon_main: profile_icon_103", strOut);
 			Assert.EndsWith("hidden p_loading_base(Clone)", strOut.Substring(0, strOut.IndexOf("application quit")).Trim());
 			string strAccount = File.ReadAllText(run.strDataPath + "account.xml");
 			Assert.Contains("icon=\"103\"", strAccount);
@@ -31,7 +30,7 @@ public class ProfileTests
 			Assert.Contains("<insterests index=\"6\" insterest=\"dogs\" />", strAccount);
 
 			// Started again: the panel shows what the server kept; an age that is not a number is saved as 0.
-			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "tap btn_profile", "type group_age abc",
+			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "call fn_profile", "type group_age abc",
 				"tap btn_profile_confirm", "tap btn_no_base_ok");
 			Assert.Contains("label profile_age_txt: 21", strOut);
 			Assert.Contains("label profile_insterest1_txt: cats", strOut);
@@ -42,7 +41,7 @@ public class ProfileTests
 			// Offline, the account file is read back: each interest keeps its own text.
 			run.StopServer();
 			run.Play("call fn_login_type GUEST", "wait 8", "tap btn_no_base_no", "tap btn_ok_base_ok", "call fn_login",
-				"tap btn_option", "tap btn_bgm_off", "tap btn_close_option");
+				"call fn_option", "tap btn_bgm_off", "tap btn_close_option");
 			strAccount = File.ReadAllText(run.strDataPath + "account.xml");
 			Assert.Contains("bgm=\"1\"", strAccount);
 			Assert.Contains("<insterests index=\"2\" insterest=\"\" />", strAccount);

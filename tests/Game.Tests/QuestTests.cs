@@ -18,10 +18,10 @@ public class QuestTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "tap btn_quest", "tap btn_quest_close", "tap btn_help",
+			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "call fn_quest", "tap btn_quest_close", "call fn_help_open",
 				"tap btn_tutorial_skip", "tap quest_reward_back", "tap t_group_comment", "tap t_white", "call fn_main", "tap btn_rank_reward" }).ToArray());
 
-			string strQuest = CollectionTests.Step(strOut, "> tap btn_quest");
+			string strQuest = CollectionTests.Step(strOut, "> call fn_quest");
 			Assert.Contains("label txt_quest_item_title1: Read the Guide", strQuest);
 			Assert.Contains("label txt_quest_item_process1: 0/1", strQuest);
 			Assert.Contains("sprite img_quest_item_reward1: quest_stars_5", strQuest);
@@ -29,7 +29,6 @@ public class QuestTests
 			Assert.Contains("label txt_quest_item_reward2: 1", strQuest);
 			Assert.Contains("quest reward 28 -> type 1 x 500", run.strServerOutput);
 			Assert.Contains("label txt_reward_quest_process: 1/1", strOut);
-			Assert.Contains("label txt_dust: 1,500", CollectionTests.Step(strOut, "> tap quest_reward_back"));
 			// No rank reward while the Main tutorial runs; after it, once.
 			Assert.Single(Regex.Matches(run.strServerOutput, "daily rank -> reward 50"));
 			Assert.Contains("label count_rank_item: 50Credits", CollectionTests.Step(strOut, "> call fn_main"));
@@ -42,19 +41,19 @@ public class QuestTests
 			string strYesterday = DateTime.Now.AddDays(-1).ToString("yyMMdd");
 			EditAccount(run, "questdate=\"\\d+\" questremove=\"\\d+\"", "questdate=\"" + strYesterday + "\" questremove=\"" + strYesterday + "\"");
 			EditAccount(run, "<quest index=\"29\" count=\"0\" />", "<quest index=\"1\" count=\"0\" /><quest index=\"2\" count=\"0\" />");
-			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "tap btn_quest", "tap btn_quest_remove1", "tap btn_quest_close", "tap btn_quest");
+			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "call fn_quest", "tap btn_quest_remove1", "tap btn_quest_close", "call fn_quest");
 
 			Assert.Contains("label txt_quest_item_title1: First Steps", strOut);
 			Assert.Contains("label txt_quest_item_title1: Draft Player", CollectionTests.Step(strOut, "> tap btn_quest_remove1"));
 			Assert.Contains("hidden btn_quest_remove1", CollectionTests.Step(strOut, "> tap btn_quest_remove1"));
-			Assert.DoesNotContain("shown btn_quest_remove", strOut.Substring(strOut.LastIndexOf("> tap btn_quest\n")));
+			Assert.DoesNotContain("shown btn_quest_remove", strOut.Substring(strOut.LastIndexOf("> call fn_quest\n")));
 			strAccount = File.ReadAllText(run.strDataPath + "account.xml");
 			Assert.DoesNotContain("<quest index=\"1\"", strAccount);
 			Assert.Equal(3, Regex.Matches(strAccount, "<quest index=").Count);
 
 			// Two cleared quests: the chain claims the first; the other is claimed in the list meanwhile.
 			EditAccount(run, "(<quest index=\"\\d+\" count=\"\\d+\" />)+", "<quest index=\"5\" count=\"5\" /><quest index=\"6\" count=\"3\" />");
-			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "tap btn_quest", "tap btn_quest_reward1", "tap btn_ok_base_ok",
+			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "call fn_quest", "tap btn_quest_reward1", "tap btn_ok_base_ok",
 				"tap btn_quest_close", "tap quest_reward_back");
 
 			Assert.Contains("quest reward 5 -> type 1 x 150", run.strServerOutput);

@@ -17,10 +17,10 @@ public class ScratchTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "tap btn_scratch", "tap btn_ads", "tap btn_scratch_1" })
+			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "call fn_scratch", "tap btn_ads", "tap btn_scratch_1" })
 				.Concat(s_arrScratch).Concat(new string[] { "tap btn_scratch_1" }).Concat(s_arrScratch)
 				.Concat(new string[] { "tap btn_next", "tap btn_scratch_2" }).Concat(s_arrScratch).Concat(new string[] { "tap btn_scratch_2" }).ToArray());
-			strOut = strOut.Substring(strOut.IndexOf("> tap btn_scratch"));
+			strOut = strOut.Substring(strOut.IndexOf("> call fn_scratch"));
 
 			Assert.Contains("no widget: btn_ads", strOut);
 			Assert.Contains("label txt_no_base: Use 1 ticket to scratch this card?", strOut);
@@ -37,7 +37,7 @@ public class ScratchTests
 			string strAccount = run.strDataPath + "account.xml";
 			File.WriteAllText(strAccount, Regex.Replace(File.ReadAllText(strAccount), "adsdate=\"[^\"]*\"",
 				"adsdate=\"" + DateTime.Now.AddMinutes(-11).ToString() + "\""));
-			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "tap btn_scratch", "tap btn_ads", "tap btn_no_base_ok");
+			strOut = run.Play("call fn_login_type GUEST", "call fn_login", "call fn_scratch", "tap btn_ads", "tap btn_no_base_ok");
 
 			Assert.Contains("ads: rewardedVideo shown", strOut);
 			Assert.Contains("shown popup_free_scratch(Clone)", strOut);

@@ -10,7 +10,7 @@ public class SignInTests
 		using (CGameRun run = new CGameRun())
 		{
 			string strOut = run.Play("tap btn_ok_base_ok", "call fn_login_type GOOGLE", "type input_nick Linker", "tap btn_no_base_ok",
-				"call fn_login", "tap btn_option", "tap btn_login", "tap btn_no_base_ok");
+				"call fn_login", "call fn_option", "tap btn_login", "tap btn_no_base_ok");
 
 			Assert.Contains("sign-in: no sign-in service here", strOut);
 			Assert.Contains("(type 0) -> new user", run.strServerOutput);
@@ -22,7 +22,7 @@ public class SignInTests
 			string strAccount = run.strDataPath + "account.xml";
 			File.WriteAllText(strAccount, File.ReadAllText(strAccount).Replace("loginselect=\"False\" logintype=\"0\"",
 				"loginselect=\"True\" logintype=\"1\""));
-			strOut = run.Play("call fn_login", "tap btn_option", "tap btn_logout", "tap btn_no_base_ok");
+			strOut = run.Play("call fn_login", "call fn_option", "tap btn_logout", "tap btn_no_base_ok");
 
 			Assert.Contains("(type 1) -> user", run.strServerOutput);
 			Assert.Contains("label txt_no_base: Do you want to log out?", strOut);

@@ -2,8 +2,7 @@
 // into a template GameObject tree that stays outside the scene until it is instantiated.
 //     name: Type Type key=value key="value with spaces"
 // one object a line, two spaces of indent a level; active=false sets the object inactive, any other
-// key sets the public field or property of that name on the first component of the line having one
-// (a GameObject field takes the name of an object of the view, as a scene's reference would).
+// key sets the public field or property of that name on the first component of the line having one.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,21 +12,12 @@ namespace UnityEngine
 {
     internal static class ViewReader
     {
-        // A GameObject field to set once the whole tree is read.
-        private class Ref
-        {
-            public Component c;
-            public FieldInfo f;
-            public string strName;
-        }
-
         private static Dictionary<string, Type> s_dicTypes = new Dictionary<string, Type>();
 
         public static GameObject Read(string strText, string strWhere)
         {
             GameObject root = null;
             List<GameObject> lstLevels = new List<GameObject>();
-            List<Ref> lstRefs = new List<Ref>();
             string[] lines = strText.Replace("\r", string.Empty).Split('\n');
             for (int iLine = 0; iLine < lines.Length; ++iLine)
             {
@@ -75,19 +65,12 @@ namespace UnityEngine
                     string value = token.Substring(iEq + 1);
                     if (key == "active")
                         go.m_bActiveSelf = value == "true";
-                    else if (!Set(lstLine, key, value, lstRefs))
+                    else if (!Set(lstLine, key, value))
                         Console.WriteLine("view " + where + ": no component with " + key);
                 }
             }
             if (root == null)
                 throw new FormatException("view " + strWhere + ": empty");
-            foreach (Ref r in lstRefs)
-            {
-                GameObject target = EngineLoop.Tree(root).Find(g => g.name == r.strName);
-                if (target == null)
-                    Console.WriteLine("view " + strWhere + ": no object " + r.strName);
-                r.f.SetValue(r.c, target);
-            }
             return root;
         }
 
@@ -160,17 +143,14 @@ namespace UnityEngine
             return found;
         }
 
-        private static bool Set(List<Component> lstLine, string key, string value, List<Ref> lstRefs)
+        private static bool Set(List<Component> lstLine, string key, string value)
         {
             foreach (Component c in lstLine)
             {
                 FieldInfo f = c.GetType().GetField(key, BindingFlags.Instance | BindingFlags.Public);
                 if (f != null)
                 {
-                    if (f.FieldType == typeof(GameObject))
-                        lstRefs.Add(new Ref { c = c, f = f, strName = value });
-                    else
-                        f.SetValue(c, Convert(value, f.FieldType));
+                    f.SetValue(c, Convert(value, f.FieldType));
                     return true;
                 }
                 PropertyInfo p = c.GetType().GetProperty(key, BindingFlags.Instance | BindingFlags.Public);

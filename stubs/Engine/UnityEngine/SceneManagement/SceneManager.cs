@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement.SceneManager: a scene is a name the host registers with
-// the script its root object carries (EngineLoop.RegisterScene), or a view in Resources/scenes (its root
-// carrying the script, its objects the scene's own widgets); a name with neither loads an empty scene.
-// Loading destroys the objects not kept by DontDestroyOnLoad.
+// the script its root object carries (EngineLoop.RegisterScene); a name not registered loads an
+// empty scene. Loading destroys the objects not kept by DontDestroyOnLoad.
 using System;
 using System.Collections.Generic;
 
@@ -57,10 +56,7 @@ namespace UnityEngine.SceneManagement
             }
             Console.WriteLine("scene: " + sceneName);
             Type type;
-            GameObject view = (GameObject)Resources.Load("scenes/" + sceneName, typeof(GameObject));
-            if (view != null)
-                Object.Instantiate(view).name = view.name;
-            else if (EngineLoop.s_dicScenes.TryGetValue(sceneName, out type))
+            if (EngineLoop.s_dicScenes.TryGetValue(sceneName, out type))
                 new GameObject(type.Name, type);
         }
     }
