@@ -3,51 +3,35 @@ using Xunit;
 
 public class CZipFileTests
 {
+    // A folder's files are zipped and unzipped back: with a password and an extension list (only
+    // those files go in), and with neither (every file goes in but the zip being written).
     [Fact]
-    public void ZipsAFolderWithPasswordAndUnzipsItBack()
+    public void ZipsAFolderAndUnzipsItBack()
     {
-        string strDir = Path.Combine(Path.GetTempPath(), "czip_" + System.Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-        Directory.CreateDirectory(strDir);
-        File.WriteAllText(strDir + "a.txt", "first file");
-        File.WriteAllText(strDir + "b.txt", "second file");
+        foreach (string strPassWord in new string[] { "pw", null })
+        {
+            string strDir = Path.Combine(Path.GetTempPath(), "czip_" + System.Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(strDir);
+            File.WriteAllText(strDir + "a.txt", "first file");
+            File.WriteAllText(strDir + "b.dat", "second file");
 
-        CZipFile pZip = new CZipFile();
-        pZip.strFilePath = strDir;
-        pZip.strZipFileName = "save.zip";
-        pZip.strUnZipFileName = "save.zip";
-        pZip.strPassWord = "pw";
-        pZip.ZipFile(new string[] { ".txt" }, true);
+            CZipFile pZip = new CZipFile();
+            pZip.strFilePath = strDir;
+            pZip.strZipFileName = "save.zip";
+            pZip.strUnZipFileName = "save.zip";
+            pZip.strPassWord = strPassWord;
+            pZip.ZipFile(strPassWord != null ? new string[] { ".txt" } : null, true);
 
-        Assert.False(File.Exists(strDir + "a.txt"));
-        pZip.UnZipFile();
+            string[] arrLeft = strPassWord != null ? new string[] { strDir + "b.dat", strDir + "save.zip" } : new string[] { strDir + "save.zip" };
+            string[] arrFiles = Directory.GetFiles(strDir);
+            System.Array.Sort(arrFiles, System.StringComparer.Ordinal);
+            Assert.Equal(arrLeft, arrFiles);
+            pZip.UnZipFile();
 
-        Assert.Equal("first file", File.ReadAllText(strDir + "a.txt"));
-        Assert.Equal("second file", File.ReadAllText(strDir + "b.txt"));
-        Directory.Delete(strDir, true);
-    }
-
-    // With no password and no extension list, every file of the folder goes in (the zip being
-    // written is left out), and the zip opens with no password.
-    [Fact]
-    public void ZipsEveryFileOfAFolderWithoutPasswordAndUnzipsItBack()
-    {
-        string strDir = Path.Combine(Path.GetTempPath(), "czip_" + System.Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-        Directory.CreateDirectory(strDir);
-        File.WriteAllText(strDir + "a.txt", "first file");
-        File.WriteAllText(strDir + "b.dat", "second file");
-
-        CZipFile pZip = new CZipFile();
-        pZip.strFilePath = strDir;
-        pZip.strZipFileName = "save.zip";
-        pZip.strUnZipFileName = "save.zip";
-        pZip.ZipFile(null, true);
-
-        Assert.Equal(new string[] { strDir + "save.zip" }, Directory.GetFiles(strDir));
-        pZip.UnZipFile();
-
-        Assert.Equal("first file", File.ReadAllText(strDir + "a.txt"));
-        Assert.Equal("second file", File.ReadAllText(strDir + "b.dat"));
-        Directory.Delete(strDir, true);
+            Assert.Equal("first file", File.ReadAllText(strDir + "a.txt"));
+            Assert.Equal("second file", File.ReadAllText(strDir + "b.dat"));
+            Directory.Delete(strDir, true);
+        }
     }
 
     [Fact]
