@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 
@@ -55,6 +57,13 @@ public class CGameRun : IDisposable
 		m_pServer = null;
 	}
 
+	// A first start's actions: patch, guest login with the new nickname, Main; then the actions.
+	public static string[] NewUser(string strNick, params string[] actions)
+	{
+		return new string[] { "tap btn_ok_base_ok", "call fn_login_type GUEST", "type input_nick " + strNick, "tap btn_no_base_ok",
+			"call fn_login" }.Concat(actions).ToArray();
+	}
+
 	// Starts the game, plays the actions and closes it.
 	public string Play(params string[] actions)
 	{
@@ -76,6 +85,31 @@ public class CGameRun : IDisposable
 		string strOutput = pHost.StandardOutput.ReadToEnd();
 		pHost.WaitForExit();
 		lock (sbError) { return strOutput + sbError.ToString(); }
+	}
+
+	// The host run in this process (the cash shop test pays through it) against the server and
+	// the user data folder; returns what it printed. The game's state stays in the process: once a run.
+	public string PlayHere(params string[] actions)
+	{
+		string strHost = Path.Combine(s_strTop, "host/bin", s_strConfig, "net10.0/Host.dll");
+		Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", "127.0.0.1");
+		Environment.SetEnvironmentVariable("GAME_CDN_URI", "http://127.0.0.1:28080/assetbundle/gfa_a187/");
+		Environment.SetEnvironmentVariable("GAME_NEWS_URI", "http://127.0.0.1:28080/news/");
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", strDataPath);
+
+		TextWriter pConsole = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(TextWriter.Synchronized(sw));
+		try
+		{
+			Assembly.LoadFrom(strHost).GetType("CHost").GetMethod("Run")
+				.Invoke(null, new object[] { new StringReader(string.Join("\n", actions)) });
+		}
+		finally
+		{
+			Console.SetOut(pConsole);
+		}
+		return sw.ToString();
 	}
 
 	public void Dispose()

@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -14,8 +12,8 @@ public class CashShopTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play("tap btn_ok_base_ok", "call fn_login_type GUEST", "type input_nick Buyer", "tap btn_no_base_ok",
-				"call fn_login", "call fn_cashshop", "tap element_cashitem(Clone)0_elm", "tap btn_ok_base_ok", "tap btn_cashshop_close");
+			string strOut = run.Play(CGameRun.NewUser("Buyer", "call fn_cashshop", "tap element_cashitem(Clone)0_elm", "tap btn_ok_base_ok",
+				"tap btn_cashshop_close"));
 
 			Assert.Contains("label txt_cash_name1_elm: 30 Tickets", strOut);
 			Assert.Contains("label txt_cash_price1_elm: 3 USD", strOut);
@@ -27,7 +25,7 @@ public class CashShopTests
 			Assert.Contains("ticket=\"3\"", File.ReadAllText(run.strDataPath + "account.xml"));
 
 			UnityPurchasing.PayNext();
-			strOut = PlayHere(run, "call fn_login_type GUEST", "call fn_login", "call fn_cashshop", "tap element_cashitem(Clone)1_elm");
+			strOut = run.PlayHere("call fn_login_type GUEST", "call fn_login", "call fn_cashshop", "tap element_cashitem(Clone)1_elm");
 
 			Assert.Contains("store: purchase gfa_ticket_30 paid", strOut);
 			Assert.Contains("cash process 2 -> ok", run.strServerOutput);
@@ -37,32 +35,5 @@ public class CashShopTests
 			Assert.Contains("ticket=\"38\"", File.ReadAllText(run.strDataPath + "account.xml"));
 			Assert.DoesNotContain("exception:", strOut);
 		}
-	}
-
-	// The host (host/bin, built with the tests) run in this process against the run's server and
-	// user data folder; returns what it printed. The game's state stays in the process: once a run.
-	private static string PlayHere(CGameRun run, params string[] actions)
-	{
-		string strBin = AppContext.BaseDirectory;
-		string strHost = Path.GetFullPath(Path.Combine(strBin, "../../../../../host/bin",
-			new DirectoryInfo(strBin.TrimEnd('/')).Parent.Name, "net10.0/Host.dll"));
-		Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", "127.0.0.1");
-		Environment.SetEnvironmentVariable("GAME_CDN_URI", "http://127.0.0.1:28080/assetbundle/gfa_a187/");
-		Environment.SetEnvironmentVariable("GAME_NEWS_URI", "http://127.0.0.1:28080/news/");
-		Environment.SetEnvironmentVariable("GAME_DATA_PATH", run.strDataPath);
-
-		TextWriter pConsole = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(TextWriter.Synchronized(sw));
-		try
-		{
-			Assembly.LoadFrom(strHost).GetType("CHost").GetMethod("Run")
-				.Invoke(null, new object[] { new StringReader(string.Join("\n", actions)) });
-		}
-		finally
-		{
-			Console.SetOut(pConsole);
-		}
-		return sw.ToString();
 	}
 }

@@ -5,8 +5,7 @@ using Xunit;
 // Job 12 (issue 13): the dress room (Coordi scene).
 public class CoordiTests
 {
-	private static readonly string[] s_arrNewUser = { "tap btn_ok_base_ok", "call fn_login_type GUEST", "type input_nick Dresser",
-		"tap btn_no_base_ok", "call fn_login" };
+	private static readonly string[] s_arrNewUser = CGameRun.NewUser("Dresser");
 
 	// Items, skin set, overlap, stickers placed, dragged and thrown away, the style saved and loaded
 	// back (an item still worn stays on, the thrown sticker returns), music kept, Escape to Main

@@ -10,16 +10,6 @@ using Xunit;
 // add, report), from Main and from a room's player list.
 public class FriendTests
 {
-	private static readonly string[] s_strNewUser = { "tap btn_ok_base_ok", "call fn_login_type GUEST", "type input_nick NICK", "tap btn_no_base_ok", "call fn_login" };
-
-	private static string[] Actions(string strNick, params string[] actions)
-	{
-		List<string> list = new List<string>(s_strNewUser);
-		list[2] = "type input_nick " + strNick;
-		list.AddRange(actions);
-		return list.ToArray();
-	}
-
 	// Two clients in a room: Alice mutes Bob from the player list and opens his friend info (which
 	// brings the toast panel the Lobby's Start no longer reaches); Bob pokes and reports her from
 	// friend info and asks to be friends from the player list; back on Main, Alice sees his request
@@ -30,14 +20,14 @@ public class FriendTests
 		using (CGameRun run = new CGameRun())
 		{
 			string strPathA = run.strDataPath;
-			Task<string> pA = Task.Run(() => run.Play(Actions("Alice", "call fn_select_mode", "tap btn_mode1", "wait 10", "call fn_players",
+			Task<string> pA = Task.Run(() => run.Play(CGameRun.NewUser("Alice", "call fn_select_mode", "tap btn_mode1", "wait 10", "call fn_players",
 				"tap player_btn_cut2", "tap player_info_group2", "wait 20", "key escape", "call fn_friendlist", "tap btn_tab_request",
 				"tap btn_request_ok0_elm")));
 			while (!run.strServerOutput.Contains("[room] join Alice") && !pA.IsCompleted)
 				Thread.Sleep(100);
 
 			run.strDataPath = Path.Combine(Path.GetTempPath(), "game_" + Guid.NewGuid().ToString("N")) + "/";
-			string strB = run.Play(Actions("Bob", "call fn_select_mode", "tap btn_mode1", "wait 8", "call fn_players",
+			string strB = run.Play(CGameRun.NewUser("Bob", "call fn_select_mode", "tap btn_mode1", "wait 8", "call fn_players",
 				"tap player_info_group1", "tap btn_poke", "tap btn_report", "type input_report Rude words", "tap btn_ok_base_ok",
 				"tap player_btn_add1", "wait 30"));
 			string strA = pA.Result;
@@ -68,7 +58,7 @@ public class FriendTests
 	{
 		using (CGameRun run = new CGameRun("--friend", "Bob", "--request", "Carol"))
 		{
-			string strOut = run.Play(Actions("Alice", "call fn_friendlist", "tap btn_tab_request", "tap btn_request_cancel0_elm",
+			string strOut = run.Play(CGameRun.NewUser("Alice", "call fn_friendlist", "tap btn_tab_request", "tap btn_request_cancel0_elm",
 				"tap btn_tab_friend", "tap btn_friend_info0_elm", "tap btn_mute", "tap btn_poke", "tap btn_no_base_no"));
 
 			Assert.Contains("label friend_item_online0_elm: OFFLINE", strOut);

@@ -8,8 +8,7 @@ public class PlayTests
 {
 	static string[] ToRoom(string strNick, params string[] actions)
 	{
-		return new string[] { "tap btn_ok_base_ok", "call fn_login_type GUEST", "type input_nick " + strNick, "tap btn_no_base_ok",
-			"call fn_login", "call fn_select_mode", "tap btn_mode1" }.Concat(actions).ToArray();
+		return CGameRun.NewUser(strNick, new string[] { "call fn_select_mode", "tap btn_mode1" }.Concat(actions).ToArray());
 	}
 
 	static Task<string> Later(int iSeconds, CGameRun run, string strPlayer, string[] actions)

@@ -6,8 +6,7 @@ using Xunit;
 public class ProfileTests
 {
 	// A first start: patch, guest login with a new nickname, Main.
-	public static readonly string[] s_arrToMain = { "tap btn_ok_base_ok", "call fn_login_type GUEST", "type input_nick Tester",
-		"tap btn_no_base_ok", "call fn_login" };
+	public static readonly string[] s_arrToMain = CGameRun.NewUser("Tester");
 
 	[Fact]
 	public void ProfileIsSavedToTheServerAndTheAccountAndShownAgain()

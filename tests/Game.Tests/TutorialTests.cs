@@ -13,8 +13,7 @@ public class TutorialTests
 	{
 		using (CGameRun run = new CGameRun())
 		{
-			string strOut = run.Play("tap btn_ok_base_ok", "call fn_login_type GUEST", "type input_nick Pupil", "tap btn_no_base_ok",
-				"call fn_login", "tap t_group_comment", "tap t_white");
+			string strOut = run.Play(CGameRun.NewUser("Pupil", "tap t_group_comment", "tap t_white"));
 
 			Assert.Contains("label t_txt_comment: Welcome! I will show you around.", strOut);
 			Assert.Contains("label t_txt_comment: First, let us get dressed. Tap to go to the dress room.", strOut);
