@@ -11,7 +11,11 @@ public class CChildChatUI : CChildUI
 
 	void OnDestroy()
 	{
-
+		// The chat handler runs on this component, so it goes with it, unless another screen has
+		// set its own since.
+		CNetwork pNetwork = CSingletonMono<CNetwork>.Instance;
+		if (pNetwork != null && pNetwork.onResponseChatMessage != null && pNetwork.onResponseChatMessage.Target == this)
+			pNetwork.onResponseChatMessage = null;
 	}
 
 	void Awake()

@@ -80,7 +80,7 @@ public class CChildFriendlistUI : CChildUI
 
             // Only the first eight rows get a physical cell; the reuse grid reuses them while
             // scrolling.
-            if (i >= 7)
+            if (i >= 8)
                 continue;
 
             if (m_CUI.GetUI(m_CUI.SbString("element_frienditem(Clone)", i, strElm)) == null)

@@ -323,8 +323,7 @@ public class CChildOptionUI : CChildUI
 
 				// 계정 설정 완료
 				string google_id = string.Empty;
-				// When no Google ID is returned, no message is shown and the loading popup stays
-				// open.
+				// When no Google ID is returned, the sign-in failed message closes the loading popup.
 				if (CSingletonMono<CServiceManager>.Instance.GoogleLoginID (out google_id)) {
 					if (string.IsNullOrEmpty (guest_id)) {
 						PopupMessage (10273);
@@ -351,6 +350,8 @@ public class CChildOptionUI : CChildUI
 						Invoke ("ExitTitle", 1.0f);
 					};
 					CSingletonMono<CNetwork>.Instance.RequestUserTrans (guest_id, google_id);
+				} else {
+					PopupMessage (10274);
 				}
 			} else {
 				PopupMessage (10274);
@@ -452,6 +453,8 @@ public class CChildOptionUI : CChildUI
 					Invoke ("ExitTitle", 1.0f);
 				};
 				CSingletonMono<CNetwork>.Instance.RequestUserTrans (guest_id, google_id);
+			} else {
+				PopupMessage (10274);
 			}
 		} else {
 			PopupMessage (10274);

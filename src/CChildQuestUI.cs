@@ -130,7 +130,7 @@ public class CChildQuestUI : CChildUI
 			else
 			{
 				m_CUI.EditUISprite("img_quest_item_reward" + index, "quest_stars_" + 2);
-				m_CUI.EditUISprite("img_quest_item_shadow" + index, "quest_stars_" + 3 + "_shadow");
+				m_CUI.EditUISprite("img_quest_item_shadow" + index, "quest_stars_" + 2 + "_shadow");
 			}
 
 			if (group == e_questgroup.special)

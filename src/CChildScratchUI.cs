@@ -190,10 +190,12 @@ public class CChildScratchUI : CChildUI
     {
         if (result == ShowResult.Failed)
         {
+            CSingleton<CGlobalUI>.Instance.NGUIPopupCloseLoading(m_CUI);
             return;
         }
 
-        // Only a Failed result ends here. Any other result starts the ad cooldown, saves the
+        // Only a Failed result ends here, closing the loading popup fn_video raised (the free
+        // scratch's result closes it otherwise). Any other result starts the ad cooldown, saves the
         // account, and offers the free scratch.
         pUserControl.UpdateAdsTime();
         CSingleton<CFileControl>.Instance.SaveAccount();
@@ -476,7 +478,7 @@ public class CChildScratchUI : CChildUI
             if (list_gacha.Count == 2) m_CUI.SetLocalPosition("result_item_group", v2res);
             else m_CUI.SetLocalPosition("result_item_group", Vector2.zero);
 
-            if (info_scratch.rank == 3) pVisualControl.AddDynamicUI("prefabs/ui/", m_CUI.SbString("effect_result_", info_scratch.rank), string.Empty, "scratch_result_group");
+            if (info_scratch.rank == 3) pVisualControl.AddDynamicUI("prefabs/main/", m_CUI.SbString("effect_result_", info_scratch.rank), string.Empty, "scratch_result_group");
 
             // There are always three slots. Slots beyond list_gacha.Count are hidden, so at most
             // the first three results are shown.

@@ -46,7 +46,8 @@ public class CChildToastUI : CChildUI
         {
             this.pVisualControl.AddPopupUI("prefabs/ui/", "child_toast", CChildUI.EChildID.toast, "Anchor_Top");
         }
-        // listPos holds the five slot offsets, 36 units apart, from 0 down to -144.
+        // listPos holds the five slot offsets, 36 units apart, from 0 down to -144, and the one
+        // below the last that a toast slides in from.
         this.pTweenControl.load_tween("group_toast", true, false);
         this.listPos.Clear();
         this.listPos.Add(new Vector2(0f, 0f));
@@ -54,15 +55,17 @@ public class CChildToastUI : CChildUI
         this.listPos.Add(new Vector2(0f, -72f));
         this.listPos.Add(new Vector2(0f, -108f));
         this.listPos.Add(new Vector2(0f, -144f));
+        this.listPos.Add(new Vector2(0f, -180f));
     }
 
     public IEnumerator Toast(float delay, string txt)
     {
         yield return new WaitForSeconds(delay);
         this.m_CUI.EditUILabelText(this.m_CUI.SbString("txt_toast", this.obj_index), txt);
-        // Slides from the slot below into pos_index, so pos_index + 1 must stay under 5; with four
-        // toasts still showing (pos_index 4) listPos[5] is out of range.
-        this.pTweenControl.position_tween("group_toast", this.listPos[(int)this.pos_index + 1], this.listPos[(int)this.pos_index], 0.4f, this.m_CUI.SbString("toast_item", this.obj_index), -1f);
+        // Slides from the slot below into pos_index; with five toasts still showing, a sixth takes
+        // the last slot over the oldest label it reuses.
+        int pos = (this.pos_index < 4) ? this.pos_index : 4;
+        this.pTweenControl.position_tween("group_toast", this.listPos[pos + 1], this.listPos[pos], 0.4f, this.m_CUI.SbString("toast_item", this.obj_index), -1f);
         this.pTweenControl.alpha_tween("group_toast", 0f, 1f, 4f, this.m_CUI.SbString("bg_toast", this.obj_index));
         this.pTweenControl.alpha_tween("group_toast", 0f, 1f, 4f, this.m_CUI.SbString("txt_toast", this.obj_index));
         // Indices advance only after the tweens are started, so this toast uses the current slot.

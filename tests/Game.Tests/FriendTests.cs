@@ -79,6 +79,20 @@ public class FriendTests
 		}
 	}
 
+	// Eight friends fill eight cells, the eighth row in the last of them.
+	[Fact]
+	public void FriendListMakesACellForEachOfEightFriends()
+	{
+		using (CGameRun run = new CGameRun("--friend", "Amy", "--friend", "Ben", "--friend", "Cid", "--friend", "Dot",
+			"--friend", "Eve", "--friend", "Fay", "--friend", "Gus", "--friend", "Hal"))
+		{
+			string strOut = run.Play(CGameRun.NewUser("Alice", "call fn_friendlist"));
+
+			Assert.Contains("label friend_item_name7_elm: Hal", strOut);
+			Assert.DoesNotContain("exception:", strOut);
+		}
+	}
+
 	// The online flags come from the access list: friends and requests in it are online, the rest not.
 	[Fact]
 	public void FriendAccessMarksFriendsAndRequestsOnline()
