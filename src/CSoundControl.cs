@@ -122,11 +122,14 @@ public class CSoundControl : CControl
             return;
         }
 
-        GameObject go = (GameObject)Object.Instantiate(CAssetControl.Load<GameObject>(pUI.SbString("prefabs/sound/", strSound)));
+        GameObject go = CAssetControl.Load<GameObject>(pUI.SbString("prefabs/sound/", strSound));
         if (go == null) return;
 
+        go = (GameObject)Object.Instantiate(go);
         go.name = strSound;
         AddFile(go);
+        // A copy none of whose sources was new stays outside the sound root and is not needed.
+        if (go.transform.parent != m_goSoundRoot) Object.Destroy(go);
     }
 
     public void AddFile(GameObject pGameObject)
@@ -350,6 +353,7 @@ public class CSoundControl : CControl
 
         if (source == null)
         {
+            Object.Destroy(go);
             return false;
         }
 

@@ -34,6 +34,7 @@ public class CTriggerManager : CManager
     {
         for (int i = 0; i < m_lstTrigger.Count; i++)
         {
+            m_lstTrigger[i].OnDestroy();
             m_lstTrigger[i] = null;
         }
 
@@ -451,7 +452,6 @@ public class CTriggerManager : CManager
             {
                 pTrigger.fStartTime += fDelayTime;
                 pTrigger.fEndTime += fDelayTime;
-                break;
             }
         }
     }

@@ -96,6 +96,11 @@ public class CTriggerRankup : CTrigger
         }
 
         m_calc += m_time;
+        // The last step stops at the score, so the count never passes the real total.
+        if (m_calc > m_score)
+        {
+            m_calc = m_score;
+        }
         int point = m_point + Mathf.RoundToInt(m_calc);
         var rank = pDataControl.GetRankToPoint(point);
         if (rank == null)

@@ -251,6 +251,7 @@ public class CTutorialControl : CControl
 			talk_process = false;
 			pUI.ActiveUI("t_next", true, true);
 			pUI.EditUILabelText("t_txt_comment", temp_text);
+			SetCommentIcon(Table.Tutorial[m_process_index].icon_comment);
 			return;
 		}
 
@@ -266,7 +267,7 @@ public class CTutorialControl : CControl
 			return;
 
 		//UI가 지금 생성된것과 다른 프리팹을 가리키고 있으면
-		if (pUI.SbString(Table.Tutorial[index].Prefab1, "(Clone)") != Table.Tutorial[m_process_index].Prefab1)
+		if (Table.Tutorial[index].Prefab1 != Table.Tutorial[m_process_index].Prefab1)
 			pUI.RemoveDynamicUI(pUI.SbString(Table.Tutorial[m_process_index].Prefab1, "(Clone)"), true);
 
 		ProcessTutorial(m_process_group, index);	//그룹의 다음 인덱스 실행

@@ -133,7 +133,7 @@ public class CVisualControl : CControl
 		m_texCapture.Apply();
 
 		// Encode texture into PNG
-		String strFile = "s" + DateTime.Now.Year.ToString() + String.Empty + DateTime.Now.Month.ToString() + String.Empty + DateTime.Now.Hour.ToString() + String.Empty + DateTime.Now.Minute.ToString() + String.Empty + DateTime.Now.Second.ToString() + ".png";
+		String strFile = "s" + DateTime.Now.ToString( "yyyyMMddHHmmss" ) + ".png";
 		string strPath = string.Empty;
 		strPath = CSingleton<CFileControl>.Instance.GetAndroidFilePath();
 
@@ -155,7 +155,7 @@ public class CVisualControl : CControl
         yield return new WaitForSeconds(0f);
 
         // Encode texture into PNG
-        String strFile = "s" + DateTime.Now.Year.ToString() + String.Empty + DateTime.Now.Month.ToString() + String.Empty + DateTime.Now.Hour.ToString() + String.Empty + DateTime.Now.Minute.ToString() + String.Empty + DateTime.Now.Second.ToString() + ".png";
+        String strFile = "s" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".png";
         string strPath = string.Empty;
         strPath = Application.persistentDataPath;
 
@@ -206,6 +206,7 @@ public class CVisualControl : CControl
         }
         catch
         {
+            fs.Close();
             pUI.StartCoroutine(GoPopupScreenShot());
             yield break;
         }
@@ -263,11 +264,13 @@ public class CVisualControl : CControl
 			return;
 		}
 
-		GameObject obj = UnityEngine.Object.Instantiate( CAssetControl.Load<GameObject>( pUI.SbString( strPath, strResource ) ) );
+		GameObject obj = CAssetControl.Load<GameObject>( pUI.SbString( strPath, strResource ) );
 		if( obj == null )
 		{
 			return;
 		}
+
+		obj = UnityEngine.Object.Instantiate( obj );
 
 		pUI.AddDynamicUI( obj.transform, parent, string.Empty );
 
@@ -284,11 +287,13 @@ public class CVisualControl : CControl
 			return;
 		}
 
-		GameObject obj = UnityEngine.Object.Instantiate( CAssetControl.Load<GameObject>( pUI.SbString( strPath, strResource ) ) );
+		GameObject obj = CAssetControl.Load<GameObject>( pUI.SbString( strPath, strResource ) );
 		if( obj == null )
 		{
 			return;
 		}
+
+		obj = UnityEngine.Object.Instantiate( obj );
 
 		pUI.AddDynamicUI( obj.transform, parent, key );
 	}
@@ -305,11 +310,13 @@ public class CVisualControl : CControl
 
 		// Loads through CAssetControl.Local instead of CAssetControl.Load; otherwise the same as
 		// AddDynamicUI.
-		GameObject obj = UnityEngine.Object.Instantiate( CAssetControl.Local<GameObject>( pUI.SbString( strPath, strResource ) ) );
+		GameObject obj = CAssetControl.Local<GameObject>( pUI.SbString( strPath, strResource ) );
 		if( obj == null )
 		{
 			return;
 		}
+
+		obj = UnityEngine.Object.Instantiate( obj );
 
 		pUI.AddDynamicUI( obj.transform, parent, key );
 	}
@@ -504,8 +511,8 @@ public class CVisualControl : CControl
 
 			e_layer pEventLayer = (e_layer)pEventItem.classification;
 
-			// Skin body is handled as three parts here.
-			if( pEventLayer == e_layer.layer_skin_body )
+			// Hair is handled as three parts, as when it is dressed.
+			if( pEventLayer == e_layer.layer_hair )
 			{
 				pUI.ActiveUI( pUI.SbString( pEventLayer.ToString(), 1, strIndex ), !equip, true );
 

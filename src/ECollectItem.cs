@@ -83,9 +83,8 @@ public class ECollectItem : UIReuseScrollViewCell {
 					else
 					{
 						pUI.ActiveUI(pUI.SbString("btn_item_color", i, GetIndex(), "_elm"), true);
-                        // The "have" marker is shown when the item is missing from the inventory,
-                        // because the check result is negated.
-                        pUI.ActiveUI(pUI.SbString("chk_item_have", i, GetIndex(), "_elm"), !pUserControl.CheckInvenItem(groupList[i-1].sub_index));
+                        // The "have" marker is shown when the colour's item is in the inventory.
+                        pUI.ActiveUI(pUI.SbString("chk_item_have", i, GetIndex(), "_elm"), pUserControl.CheckInvenItem(groupList[i-1].sub_index));
 						pUI.EditUISprite(pUI.SbString("img_item_color", i, GetIndex(), "_elm"), groupList[i - 1].sprite);
 					}
 				}

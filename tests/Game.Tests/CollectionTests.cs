@@ -50,6 +50,24 @@ public class CollectionTests
 		}
 	}
 
+	// A colour group's cell marks the colours owned: the red bought first, then the blue, not the green.
+	[Fact]
+	public void CollectionMarksTheOwnedColoursOfAGroup()
+	{
+		using (CGameRun run = new CGameRun())
+		{
+			string strOut = run.Play(ProfileTests.s_arrToMain.Concat(new string[] { "call fn_collection", "tap btn_part_2",
+				"tap element_collect(Clone)1_elm", "tap btn_color1", "tap btn_one_item", "tap btn_no_base_ok", "tap btn_ok_base_ok",
+				"tap btn_color2", "tap btn_one_item", "tap btn_no_base_ok" }).ToArray());
+			strOut = strOut.Substring(strOut.LastIndexOf("> tap btn_no_base_ok"));
+
+			Assert.Contains("buy 811 for 150 powder", run.strServerOutput);
+			Assert.Contains("hidden chk_item_have30_elm", strOut);
+			Assert.DoesNotContain("hidden chk_item_have10_elm", strOut);
+			Assert.DoesNotContain("hidden chk_item_have20_elm", strOut);
+		}
+	}
+
 	// What a host action printed: from its line to the next action.
 	public static string Step(string strOut, string strAction)
 	{
