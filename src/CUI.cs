@@ -1251,11 +1251,12 @@ public class CUI : MonoBehaviour
 
                 // This renumbers only the popups that sat above the removed one. The removed
                 // entry's iCount is the index where those popups now start after the list shifted
-                // down. It relies on iCount matching the list index at the time each popup was
-                // added.
+                // down. Each renumbered popup stores its new index, so iCount keeps matching the
+                // list index.
                 for (System.Int32 i = popupUI.iCount; i < m_lstPopupUI.Count; ++i)
                 {
                     CPopupUI p = m_lstPopupUI[i];
+                    p.iCount = i;
                     Component component = GetUI(p.strName);
                     if (component != null)
                     {
@@ -1397,34 +1398,34 @@ public class CUI : MonoBehaviour
 
         if (m_dicAudioSource.ContainsKey(strUIName))
         {
-            m_dicAudioSource.Remove(strUIName);
-
             if (bDestroy)
-                Destroy(m_pUIButton.gameObject);
+                Destroy(m_dicAudioSource[strUIName].gameObject);
+
+            m_dicAudioSource.Remove(strUIName);
         }
 
         if (m_dicUIButton.ContainsKey(strUIName))
         {
-            m_dicUIButton.Remove(strUIName);
-
             if (bDestroy)
-                Destroy(m_pUIButton.gameObject);
+                Destroy(m_dicUIButton[strUIName].gameObject);
+
+            m_dicUIButton.Remove(strUIName);
         }
 
         if (m_dicUIScrollView.ContainsKey(strUIName))
         {
-            m_dicUIScrollView.Remove(strUIName);
-
             if (bDestroy)
-                Destroy(m_pUIScrollView.gameObject);
+                Destroy(m_dicUIScrollView[strUIName].gameObject);
+
+            m_dicUIScrollView.Remove(strUIName);
         }
 
         if (m_dicUIReuseScrollView.ContainsKey(strUIName))
         {
-            m_dicUIReuseScrollView.Remove(strUIName);
-
             if (bDestroy)
-                Destroy(m_pUIReuseScrollView.gameObject);
+                Destroy(m_dicUIReuseScrollView[strUIName].gameObject);
+
+            m_dicUIReuseScrollView.Remove(strUIName);
         }
 
         Component[] childs = m_pComponent.GetComponentsInChildren<Component>(true);
@@ -1815,6 +1816,8 @@ public class CUI : MonoBehaviour
         UISprite sprite = (UISprite)m_pComponent;
 
         UISpriteData pSpriteData = sprite.atlas.GetSprite(sprite.spriteName);
+        if (pSpriteData == null)
+            return;
 
         sprite.SetDimensions(pSpriteData.width, pSpriteData.height);
     }
