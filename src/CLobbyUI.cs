@@ -60,6 +60,12 @@ public class CLobbyUI : CUI
     private Vector2 text_pos = new Vector2(195f, 0f);
     private Vector2 chat_pos_txt2 = new Vector2(-56f, -16f);
     private Vector2 chat_pos_bg2 = new Vector2(-20f, 0f);
+    // The bubble's own pivots and positions, as the pooled element was built, for messages from
+    // other users.
+    private UIWidget.Pivot chat_pivot_bg1;
+    private UIWidget.Pivot chat_pivot_txt1;
+    private Vector3 chat_pos_bg1;
+    private Vector3 chat_pos_txt1;
     private Vector2 gesture_pos_my = new Vector2(-95f, -45f);
     private Vector2 gesture_pos_fr = new Vector2(-130f, -45f);
 
@@ -264,10 +270,9 @@ public class CLobbyUI : CUI
 
         if (auto_scrollup > 0f)
         {
-            // Moves at most speed_scrollup units per frame; when less than that remains, the
-            // expression reduces to speed_scrollup, so the step is min(auto_scrollup,
-            // speed_scrollup) only when auto_scrollup exceeds it.
-            float visual_pos = ((auto_scrollup - speed_scrollup) > 0f) ? speed_scrollup : auto_scrollup - (auto_scrollup-speed_scrollup);
+            // Moves at most speed_scrollup units per frame; when less than that remains, the step
+            // is what remains, min(auto_scrollup, speed_scrollup).
+            float visual_pos = ((auto_scrollup - speed_scrollup) > 0f) ? speed_scrollup : auto_scrollup;
             for (int i = 0; i< max_count; i++)
             {
                 if (!list_element[i].go.activeSelf)
@@ -486,6 +491,7 @@ public class CLobbyUI : CUI
         if (m_fTimeLeft <= 0f)
         {
             m_bUsingTimer = false;
+            m_iVisualTime = 6;
             
             Theme theme = pGameControl.theme;
             if (theme != null)
@@ -512,8 +518,8 @@ public class CLobbyUI : CUI
     {
         int int_visual_time = Mathf.FloorToInt(m_fTimeLeft);
 
-        // m_iVisualTime starts at 6 in each lobby and only decreases. Each whole second shown
-        // triggers the tween and the blip once.
+        // m_iVisualTime starts at 6 for each countdown and only decreases until it ends. Each
+        // whole second shown triggers the tween and the blip once.
         if (m_iVisualTime > int_visual_time)
         {
             m_iVisualTime = int_visual_time;
@@ -555,6 +561,10 @@ public class CLobbyUI : CUI
 
             element.sprite = (UISprite)GetUI(SbString("element_chat_bg", element.key));
             element.label = (UILabel)GetUI(SbString("element_chat_text", element.key));
+            chat_pivot_bg1 = element.sprite.pivot;
+            chat_pivot_txt1 = element.label.pivot;
+            chat_pos_bg1 = element.sprite.transform.localPosition;
+            chat_pos_txt1 = element.label.transform.localPosition;
             element.tran = obj.transform;
 
             element.go.transform.parent = grid;
@@ -664,6 +674,10 @@ public class CLobbyUI : CUI
             if (!pUserControl.UserID.Equals(userid))
             {
                 list_element[index].sprite.spriteName = "chat_bubble_02";
+                list_element[index].sprite.pivot = chat_pivot_bg1;
+                list_element[index].sprite.transform.localPosition = chat_pos_bg1;
+                list_element[index].label.pivot = chat_pivot_txt1;
+                list_element[index].label.transform.localPosition = chat_pos_txt1;
                 SetLocalPosition(SbString("element_icon_group", list_element[index].key), icon_pos_my);
                 SetLocalPosition(SbString("element_chat_group", list_element[index].key), Vector2.zero);
                 SetLocalPosition(SbString("element_chat_gesture", list_element[index].key), gesture_pos_my);

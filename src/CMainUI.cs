@@ -310,7 +310,7 @@ public class CMainUI : CUI
 		else
 		{
 			this.EditUISprite( "img_reward_quest_reward", "quest_stars_" + 2 );
-			this.EditUISprite( "img_reward_quest_shadow", "quest_stars_" + 3 + "_shadow" );
+			this.EditUISprite( "img_reward_quest_shadow", "quest_stars_" + 2 + "_shadow" );
 		}
 
 		if( group == e_questgroup.special )

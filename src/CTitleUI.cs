@@ -394,6 +394,7 @@ public class CTitleUI : CUI
 		
 		//로컬 모드 활성화
 		pUserControl.UpdateModeLocal();
+		m_local_process = true;
 
 		//닉네임이 없다면 닉네임 입력창 UI 활성화
 		CUserInfo data = pUserControl.GetUserInfo();
