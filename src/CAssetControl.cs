@@ -402,6 +402,16 @@ public static class CAssetControl
         {
             yield return mono.StartCoroutine(DownloadBundle(mono, patch_update[i], (file) =>
             {
+                // 재시도까지 실패한 파일은 완료로 세지 않고 에러 상태를 알린다
+                if (m_patch_state == state_patch.error_patch)
+                {
+                    if (handle_process != null)
+                    {
+                        handle_process();
+                    }
+                    return;
+                }
+
                 m_countfile++;
 
                 if (m_countfile >= patch_update.Count)
@@ -481,7 +491,7 @@ public static class CAssetControl
     /// <returns></returns>
     private static IEnumerator DownloadBundle(MonoBehaviour mono, string file, Action<string> onFinish = null)
     {
-        if (bDownload)
+        while (bDownload)
         {
             yield return new WaitForSeconds(0.1f);
         }
@@ -495,6 +505,7 @@ public static class CAssetControl
         }
 
         m_filename = file;
+        m_Request.Dispose();
         m_Request = UnityWebRequest.Get(SbString(path_uri, file));
 
         yield return m_Request.SendWebRequest();
@@ -506,7 +517,7 @@ public static class CAssetControl
 
             if (m_retry < 3)
             {
-                mono.StartCoroutine(DownloadBundle(mono, file, onFinish));
+                yield return mono.StartCoroutine(DownloadBundle(mono, file, onFinish));
             }
             else
             {
@@ -1268,7 +1279,7 @@ public static class CAssetControl
     /// 원격지 다운로드 에러 메세지
     /// </summary>
     public static string strErrorMessage {
-        get { return m_Request.error.ToString(); }
+        get { return m_Request.error ?? string.Empty; }
     }
 
     /// <summary>

@@ -352,20 +352,22 @@ public class CDefine
 		int iPoint				= 0;
 		if( strInput.Contains( "." ) )
 			iPoint				= strInput.Length - strInput.IndexOf( "." );
+		// A leading minus sign is not a digit: "-123456" gives "-123,456".
+		int iSign				= strInput.StartsWith( "-" ) ? 1 : 0;
 
 		string input			= "";
 		input					= strInput;
 		// Inserts at most four separators, enough for 15 integer digits.
-		if( input.Length > iPoint + 3 )
+		if( input.Length > iSign + iPoint + 3 )
 		{
 			input				= input.Insert( input.Length - (iPoint + 3), "," );
-			if( input.Length > iPoint + 7 )
+			if( input.Length > iSign + iPoint + 7 )
 			{
 				input			= input.Insert( input.Length - (iPoint + 7), "," );
-				if( input.Length > iPoint + 11 )
+				if( input.Length > iSign + iPoint + 11 )
 				{
 					input		= input.Insert( input.Length - (iPoint + 11), "," );
-					if( input.Length > iPoint + 15 )
+					if( input.Length > iSign + iPoint + 15 )
 					{
 						input	= input.Insert( input.Length - (iPoint + 15), "," );
 					}

@@ -147,11 +147,15 @@ public class CNetwork : MonoBehaviour
 
     /// <summary>
     /// Builds a new CoreClientNet every call, reattaches the same proxy and stub, and rebinds every
-    /// handler. ExcetionReconnect calls it again, which replaces m_Core without calling Leave on
-    /// the old one.
+    /// handler. ExcetionReconnect calls it again, which first calls Leave on the old m_Core so its
+    /// link is released before it is replaced.
     /// </summary>
     private void NetworkConnect()
     {
+        if (m_Core != null) {
+            m_Core.Leave();
+        }
+
         // 네트워크 객체 생성
         m_Core = new CoreClientNet();
         m_Core.Attach(proxy, stub);

@@ -32,8 +32,12 @@ public class CPoke
     {
         return ResetPoke(m_iPokeDate);
     }
+    /// <summary>
+    /// Rolls the day over first, so the poke is kept under today's date.
+    /// </summary>
     public void AddPoke(System.Guid userid)
     {
+        ResetPoke();
         m_listPoke.Add(userid);
     }
     /// <summary>

@@ -128,15 +128,18 @@ public class CWebManager : MonoBehaviour {
             
             if(www.responseHeaders.ContainsKey("PDO-ERRORCODE")) {                
                 if(www.responseHeaders["PDO-ERRORCODE"] != "00000") {
-                    // Resent at once, with no delay and no retry count.
-                    StartCoroutine(Send(url, data, callback, bDecode, iProcessNum));
+                    // An error code goes the way of a failed request: resent after the delay, then asked.
+                    StartCoroutine(FailProcess(2f, url, data, callback, bDecode, iProcessNum));
                     yield break;
                 }
             }
 
             if(www.responseHeaders.ContainsKey("PDO-DATAROWS")) {
                 if(www.responseHeaders["PDO-DATAROWS"] == "0") {
-                    StartCoroutine(Send(url, data, callback, bDecode, iProcessNum));
+                    // No rows is an answer too: the callback gets it, even with an empty body.
+                    if (callback != null) {
+                        callback(www.text);
+                    }
                     yield break;
                 }
             }
@@ -198,7 +201,7 @@ public class CWebManager : MonoBehaviour {
                 string strData = arrData [0] + arrData [1];
 
                 //Mon, 09 May 2016 06:02:10 GMT
-                System.DateTime parseTime = System.DateTime.Parse (strData);
+                System.DateTime parseTime = System.DateTime.Parse (strData, System.Globalization.CultureInfo.InvariantCulture);
                 // Adds the round trip measured on the local clock to the server date, e.g. a 400
                 // ms round trip adds 4,000,000 ticks.
                 parseTime = parseTime.AddTicks (afterTime.Ticks - m_dtBefore.Ticks);

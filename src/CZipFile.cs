@@ -106,6 +106,7 @@ public class CZipFile
         catch(Exception e)
         {
             Debug.Log(e.Message);
+            throw;
         }
         
     }
@@ -197,12 +198,13 @@ public class CZipFile
         try
         {
             ms = new MemoryStream();
-            int size = sBuffer.Length;
+            byte[] byData = Encoding.UTF8.GetBytes(sBuffer);
+            int size = byData.Length;
             using (BinaryWriter br = new BinaryWriter(ms, Encoding.ASCII))
             {
                 br.Write(size);
                 zip = new BZip2OutputStream(ms);
-                zip.Write(Encoding.ASCII.GetBytes(sBuffer), 0, sBuffer.Length);
+                zip.Write(byData, 0, byData.Length);
                 zip.Close();
                 string strEncodeBase64 = Convert.ToBase64String(ms.ToArray());
 
@@ -242,7 +244,7 @@ public class CZipFile
                 zip.Close();
                 ms.Close();
 
-                string strUnzip = Encoding.ASCII.GetString(data);
+                string strUnzip = Encoding.UTF8.GetString(data);
                 br.Close();
 
                 return strUnzip;

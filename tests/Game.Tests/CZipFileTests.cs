@@ -39,6 +39,8 @@ public class CZipFileTests
     {
         string strText = "dress up with four players";
         Assert.Equal(strText, CZipFile.UnzipString(CZipFile.ZipString(strText)));
+        // Text that is not ASCII (localized text) comes back the same.
+        Assert.Equal("옷 갈아입기, café", CZipFile.UnzipString(CZipFile.ZipString("옷 갈아입기, café")));
 
         byte[] byData = System.Text.Encoding.ASCII.GetBytes(strText);
         Assert.Equal(byData, CZipFile.UnzipMemory(CZipFile.ZipMemory(byData)));
