@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Loader;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -9,6 +10,19 @@ using Xunit;
 // The patch downloader run in this process against a CDN stand-in at its own address.
 public class CAssetControlTests
 {
+	// A copy of the engine, the game and these tests of their own: the static state the patch
+	// leaves (data folder, patch state) is not the one a later run in this process
+	// (CGameRun.PlayHere) gets.
+	private class CFreshGame : AssemblyLoadContext
+	{
+		protected override Assembly Load(AssemblyName name)
+		{
+			if (name.Name != "Engine" && name.Name != "Game" && name.Name != "Game.Tests")
+				return null;
+			return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+		}
+	}
+
 	private class CPatchScene : MonoBehaviour { }
 
 	private const string STATE_XML = "<state><server version=\"1.0.0\" stime=\"\" etime=\"\"/></state>";
@@ -39,12 +53,30 @@ public class CAssetControlTests
 	[Fact]
 	public void DownloadsOneAtATimeAndAFailedPatchFileIsAnError()
 	{
+		string strDataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+		string strDir = Path.Combine(Path.GetTempPath(), "cdn_" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_CDN_URI", "http://127.0.0.1:28080/assetbundle/gfa_a187/");
-		string strUri = (string)typeof(CAssetControl).GetField("path_uri", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		string strDir = (string)typeof(CAssetControl).GetField("path_bundle", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		CPatchScene pScene = new GameObject("patch").AddComponent<CPatchScene>();
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", strDir);
+		try
+		{
+			new CFreshGame().LoadFromAssemblyPath(typeof(CAssetControlTests).Assembly.Location).GetType("CAssetControlTests")
+				.GetMethod("Patch", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { strDir + "/" });
+		}
+		catch (TargetInvocationException e)
+		{
+			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_PATH", strDataPath);
+			Directory.Delete(strDir, true);
+		}
+	}
 
-		using (CWebStandIn cdn = new CWebStandIn(strUri, (path, response) =>
+	private static void Patch(string strDir)
+	{
+		CPatchScene pScene = new GameObject("patch").AddComponent<CPatchScene>();
+		using (CWebStandIn cdn = new CWebStandIn("http://127.0.0.1:28080/assetbundle/gfa_a187/", (path, response) =>
 		{
 			if (path.EndsWith("/state.xml"))
 			{
@@ -71,13 +103,5 @@ public class CAssetControlTests
 			Assert.Equal(0, CAssetControl.iCountFile);
 			Assert.Equal(4, Array.FindAll(cdn.Paths, x => x.EndsWith("/streaming")).Length);
 		}
-
-		UnityEngine.Object.Destroy(pScene.gameObject);
-		EngineLoop.Frame();
-		File.Delete(strDir + "state.xml");
-		File.Delete(strDir + "Android");
-		// The data folder is kept once a process; a later run in this process (CGameRun.PlayHere)
-		// takes its own.
-		typeof(Application).GetField("s_strDataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 }
