@@ -402,7 +402,7 @@ public static class CAssetControl
         {
             yield return mono.StartCoroutine(DownloadBundle(mono, patch_update[i], (file) =>
             {
-                // 재시도까지 실패한 파일은 완료로 세지 않고 에러 상태를 알린다
+                // A file that failed every retry is not counted done; the error state is reported.
                 if (m_patch_state == state_patch.error_patch)
                 {
                     if (handle_process != null)
